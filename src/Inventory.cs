@@ -396,6 +396,8 @@ public class Inventory : MonoBehaviour
             }
 
             int id = itemPanel.GetChild(slotID).GetComponent<Slot>().ID;
+            // The spear and torch toggles read what was showing before the case's ResetButtons hides it.
+            bool spearShown = spearButton.activeSelf, torchLit = torchObject.activeSelf;
             Debug.Log("xy debug Inventory::ItemPanelSelect method exectued..., id=" + id);
             switch (id)
             {
@@ -466,17 +468,13 @@ public class Inventory : MonoBehaviour
                     }
                     break;
                 // Selecting the normal spear toggles it. A second tap hides the button and both
-                // spear models and sets the animation back to idle. ResetButtons has already run
-                // and hidden the button, though, so the activeSelf check only sees the state it
-                // just set.
+                // spear models and sets the animation back to idle.
                 case 11:
                     ResetButtons();
                     spearIndex = 1;
                     spearButton.transform.GetChild(0).GetComponent<Image>().sprite = spearDefault;
 
-                    // ResetButtons was called just above and always hides spearButton, so this
-                    // branch always takes the else path.
-                    if (spearButton.activeSelf)
+                    if (spearShown)
                     {
                         spearButton.SetActive(false);
                         spearObject.SetActive(false);
@@ -731,11 +729,10 @@ public class Inventory : MonoBehaviour
                 case 32:
                     ResetButtons();
 
-                    // The torch toggles because ResetButtons has already turned it off: activeSelf
-                    // is always false here, so each tap turns it on.
+                    // A tap on a lit torch puts it out; otherwise it is lit.
                     if (ProtectedPrefs.GetInt("Torch") >= 1)
                     {
-                        if (torchObject.activeSelf)
+                        if (torchLit)
                         {
                             torchObject.SetActive(false);
                         }
@@ -807,7 +804,7 @@ public class Inventory : MonoBehaviour
                     spearIndex = 2;
                     spearButton.transform.GetChild(0).GetComponent<Image>().sprite = spearHalloween;
 
-                    if (spearButton.activeSelf)
+                    if (spearShown)
                     {
                         spearButton.SetActive(false);
                         spearObject.SetActive(false);
