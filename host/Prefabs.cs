@@ -17,6 +17,7 @@ static class Prefabs
     public static GameObject shark, bear, boar, palm, message, itemPanel, resource, blood, buildEffect;
     public static Transform hook, devilHook, bobber, woodHit, woodSparks;
     public static GameObject[] caseItems;
+    public static List<Crafting.CraftItem> crafts = Crafts();
 
     // Item ids as Inventory, the stations and the crafts use them; building pieces take their piece's name.
     static readonly string[] itemKeys =
@@ -70,7 +71,7 @@ static class Prefabs
             b.Box(0.1f, 0.1f, 0.1f);
             b.Add<Rigidbody>(r => r.mass = 0.1f);
             bobber = b.transform;
-            Crafts();
+            CraftPanels();
             Pieces();
             Sea();
             Island();
@@ -96,7 +97,7 @@ static class Prefabs
         return go.transform;
     }
 
-    static void Crafts()
+    static void CraftPanels()
     {
         itemPanel = Obj("ItemPanel");
         Picture(itemPanel.transform, "Icon");
@@ -115,9 +116,17 @@ static class Prefabs
     static GameObject Piece(string name, string tag, float x, float y, float z)
     {
         GameObject go = Obj(name, tag: tag, layer: 9);
-        go.Box(x, y, z);
+        go.Box(x, y, z).center = new Vector3(0, y < 1 ? 0 : y / 2, 0);
         go.Add<Rigidbody>(r => r.isKinematic = true);
         go.Add<FoundationHP>();
+        // Taking a piece down with the crowbar refunds what its craft cost.
+        Crafting.CraftItem craft = crafts.FirstOrDefault(c => c.prefsTag == name);
+        go.Add<DestroyCraft>(d =>
+        {
+            d.enabled = false;
+            if (craft == null) return;
+            d.leaves = craft.leavesCount; d.scrap = craft.scrapCount; d.log = craft.legCount; d.ropes = craft.ropesCount; d.wood = craft.woodCount;
+        });
         Obj("Model", go.transform);
         Button(Obj("Canvas", go.transform).transform, "Button", name, false);
         Resources.Register("Prefabs/" + name, go);
@@ -151,7 +160,7 @@ static class Prefabs
             bool flat = name == "Floor" || name == "Roof";
             GameObject prefab = Piece(name, name == "Roof" ? "Roof" : flat ? "Foundation" : name, flat ? 2 : 1, flat ? 0.2f : 1, flat ? 2 : 1);
             GameObject preview = Obj(name + "Preview");
-            preview.Box(flat ? 2 : 1, flat ? 0.2f : 1, flat ? 2 : 1, true);
+            preview.Box(flat ? 2 : 1, flat ? 0.2f : 1, flat ? 2 : 1, true).center = new Vector3(0, flat ? 0 : 0.5f, 0);
             preview.Add<PreviewObject>();
             ObjectSorts sort = i == 0 || i == 4 ? ObjectSorts.foundation : i == 1 ? ObjectSorts.column : i == 2 ? ObjectSorts.wall
                 : i == 3 || i == 7 ? ObjectSorts.ladder : ObjectSorts.decoration;
@@ -219,6 +228,7 @@ static class Prefabs
         // The hoist's base stands on a floor; its platform goes up to the stop above and down to the floor.
         GameObject hoist = Resources.Load("Prefabs/Hoist") as GameObject;
         hoist.GetComponent<BoxCollider>().size = new Vector3(1, 0.2f, 1);
+        hoist.GetComponent<BoxCollider>().center = new Vector3(0, 0.1f, 0);
         hoist.Clips("HoistMove");
         AudioSource hoistSound = hoist.Sound("Hoist");
         GameObject platform = Obj("Platform", hoist.transform).At(0, 0.2f, 0);
@@ -344,5 +354,60 @@ static class Prefabs
             go.Add<CaseItem>(c => { c.prefsTag = tags[n]; c.id = ids[n]; c.count = counts[n]; c.isResource = counts[n] == 0; c.countText = count; });
             caseItems[i] = go;
         }
+    }
+
+    static Crafting.CraftItem Craft(string name, Crafting.CraftType type, int id, string tag, int leaves = 0, int ropes = 0, int scrap = 0, int wood = 0,
+        int legs = 0, int palm = 0, int antenna = 0, int skin = 0)
+    {
+        return new Crafting.CraftItem
+        {
+            name = name, itemType = type, itemSprite = new Sprite(name), inventoryID = id, prefsTag = tag, leavesCount = leaves, ropesCount = ropes,
+            scrapCount = scrap, woodCount = wood, legCount = legs, palmCount = palm, antennCount = antenna, skinCount = skin
+        };
+    }
+
+    /// <summary>The crafts list: crafts[2] is the Hammer, which UnlockHammer crafts. The Tools panel's
+    /// second and fourth panels (the devil hook and the bone spear) are the ones Crafting.Start hides.</summary>
+    static List<Crafting.CraftItem> Crafts()
+    {
+        var T = Crafting.CraftType.TOOLS;
+        var C = Crafting.CraftType.COMPONENTS;
+        var U = Crafting.CraftType.UPGRADES;
+        return new List<Crafting.CraftItem>
+        {
+            Craft("AXE", T, 2, "Axe", ropes: 1, scrap: 1, wood: 3),
+            Craft("DEVILHOOK", T, 44, "DevilHook", ropes: 2, scrap: 5),
+            Craft("HAMMER", C, 1, "Hammer", ropes: 1, scrap: 1, wood: 2),
+            Craft("SPEAR", T, 11, "Spear", ropes: 1, scrap: 1, wood: 4),
+            Craft("SPEARBOO", T, 42, "SpearBoo", ropes: 2, scrap: 3, wood: 4),
+            Craft("ROPE", C, 9, "Ropes", leaves: 2),
+            Craft("FISHROD", T, 12, "FishRog", ropes: 2, wood: 3),
+            Craft("GLASS", T, 10, "WaterBob", scrap: 2),
+            Craft("TORCH", T, 32, "Torch", leaves: 2, wood: 1),
+            Craft("KNIFE", T, 45, "Knife", scrap: 2, wood: 1),
+            Craft("CROWBAR", T, 62, "Crowbar", scrap: 3),
+            Craft("RIFLE", T, 63, "Rifle", ropes: 2, scrap: 10, wood: 5),
+            Craft("BULLETS", C, 61, "Bullets", scrap: 2),
+            Craft("BINOCULAR", T, 81, "Binocular", ropes: 1, scrap: 3),
+            Craft("BANDAGE", C, 75, "Bandage", leaves: 3, skin: 1),
+            Craft("CORE", C, 51, "Core", scrap: 3),
+            Craft("FLOOR", U, 13, "Floor", ropes: 1, wood: 4),
+            Craft("COOKING", U, 21, "Cooking", scrap: 2, wood: 4),
+            Craft("WATERFILTER", U, 20, "WaterFilter", leaves: 4, scrap: 3),
+            Craft("BED", U, 23, "Bed", leaves: 10, wood: 6),
+            Craft("FISHTRAP", U, 22, "FishTrap", ropes: 3, wood: 4),
+            Craft("SAWMILL", U, 18, "Sawmill", scrap: 4, wood: 6),
+            Craft("STOVE", U, 33, "Stove", scrap: 6, wood: 2),
+            Craft("MILL", U, 34, "Mill", ropes: 2, wood: 6),
+            Craft("CANNON", U, 35, "Cannon", scrap: 12, wood: 4),
+            Craft("HOIST", U, 36, "Hoist", ropes: 4, scrap: 4, wood: 8),
+            Craft("DEFENSE", U, 37, "Defense", scrap: 4, wood: 4),
+            Craft("PALMSTAND", U, 38, "PalmStand", leaves: 6, wood: 4),
+            Craft("GENERATOR", U, 39, "Generator", scrap: 15, antenna: 1),
+            Craft("PIER", U, 40, "Pier", ropes: 4, wood: 10),
+            Craft("PORTAL", U, 41, "Portal", scrap: 20, antenna: 2),
+            Craft("LAMP", U, 49, "Lamp", ropes: 1, scrap: 2),
+            Craft("BOAT", U, 50, "Boat", ropes: 4, scrap: 4, wood: 12),
+        };
     }
 }

@@ -180,7 +180,7 @@ public static class Scenes
             a.getwaterAnimation = Clip("GetWater"); a.torchAnimation = Clip("Torch"); a.boatAnimation = Clip("Boat"); a.knifeAnimation = Clip("Knife");
             a.pistolTakeAnimation = Clip("PistolTake"); a.shootingAnimation = Clip("Shoot"); a.hookdropAnimation = Clip("HookDrop"); a.hookhideAnimation = Clip("HookHide");
         });
-        player.Add<Building>(b => { b.buildingElements = Prefabs.pieces; b.buildEffect = Prefabs.buildEffect; b.rotateButton = rotateButton; b.layer = 1 << 9; });
+        player.Add<Building>(b => { b.buildingElements = Prefabs.pieces; b.buildEffect = Prefabs.buildEffect; b.rotateButton = rotateButton; b.layer = (1 << 9) | (1 << 4); });
         player.Add<PlayerStats>(p =>
         {
             p.healthImage = health; p.hungryImage = hungry; p.thirstImage = thirst; p.brainImage = brain;
@@ -219,7 +219,7 @@ public static class Scenes
             c.itemPanelPrefab = Prefabs.itemPanel; c.resourcesPrefab = Prefabs.resource; c.lockPanel = lockPanel;
             c.leavesSprite = new Sprite("Leaves"); c.ropesSprite = new Sprite("Ropes"); c.scrapSprite = new Sprite("Scrap"); c.woodSprite = new Sprite("Wood");
             c.legSprite = new Sprite("Log"); c.palmSprite = new Sprite("Palm"); c.antennSprite = new Sprite("Antenna"); c.skinSprite = new Sprite("Skin");
-            c.crafts = Crafts();
+            c.crafts = Prefabs.crafts;
         });
         controller.Add<SaveManager>();
         controller.Add<MessageArray>(m => { m.messagePrefab = Prefabs.message.GetComponent<MessageBlock>(); m.messagePanel = messages; });
@@ -278,60 +278,5 @@ public static class Scenes
         Object.Instantiate(Prefabs.boar, new Vector3(140, 0, 160), Quaternion.identity).name = "Boar";
         Object.Instantiate(Prefabs.palm, new Vector3(145, 0, 140), Quaternion.identity).name = "Palm";
         Object.Instantiate(Prefabs.palm, new Vector3(155, 0, 140), Quaternion.identity).name = "Palm";
-    }
-
-    static Crafting.CraftItem Craft(string name, Crafting.CraftType type, int id, string tag, int leaves = 0, int ropes = 0, int scrap = 0, int wood = 0,
-        int legs = 0, int palm = 0, int antenna = 0, int skin = 0)
-    {
-        return new Crafting.CraftItem
-        {
-            name = name, itemType = type, itemSprite = new Sprite(name), inventoryID = id, prefsTag = tag, leavesCount = leaves, ropesCount = ropes,
-            scrapCount = scrap, woodCount = wood, legCount = legs, palmCount = palm, antennCount = antenna, skinCount = skin
-        };
-    }
-
-    /// <summary>The crafts list: crafts[2] is the Hammer, which UnlockHammer crafts. The Tools panel's
-    /// second and fourth panels (the devil hook and the bone spear) are the ones Crafting.Start hides.</summary>
-    static List<Crafting.CraftItem> Crafts()
-    {
-        var T = Crafting.CraftType.TOOLS;
-        var C = Crafting.CraftType.COMPONENTS;
-        var U = Crafting.CraftType.UPGRADES;
-        return new List<Crafting.CraftItem>
-        {
-            Craft("AXE", T, 2, "Axe", ropes: 1, scrap: 1, wood: 3),
-            Craft("DEVILHOOK", T, 44, "DevilHook", ropes: 2, scrap: 5),
-            Craft("HAMMER", C, 1, "Hammer", ropes: 1, scrap: 1, wood: 2),
-            Craft("SPEAR", T, 11, "Spear", ropes: 1, scrap: 1, wood: 4),
-            Craft("SPEARBOO", T, 42, "SpearBoo", ropes: 2, scrap: 3, wood: 4),
-            Craft("ROPE", C, 9, "Ropes", leaves: 2),
-            Craft("FISHROD", T, 12, "FishRog", ropes: 2, wood: 3),
-            Craft("GLASS", T, 10, "WaterBob", scrap: 2),
-            Craft("TORCH", T, 32, "Torch", leaves: 2, wood: 1),
-            Craft("KNIFE", T, 45, "Knife", scrap: 2, wood: 1),
-            Craft("CROWBAR", T, 62, "Crowbar", scrap: 3),
-            Craft("RIFLE", T, 63, "Rifle", ropes: 2, scrap: 10, wood: 5),
-            Craft("BULLETS", C, 61, "Bullets", scrap: 2),
-            Craft("BINOCULAR", T, 81, "Binocular", ropes: 1, scrap: 3),
-            Craft("BANDAGE", C, 75, "Bandage", leaves: 3, skin: 1),
-            Craft("CORE", C, 51, "Core", scrap: 3),
-            Craft("FLOOR", U, 13, "Floor", ropes: 1, wood: 4),
-            Craft("COOKING", U, 21, "Cooking", scrap: 2, wood: 4),
-            Craft("WATERFILTER", U, 20, "WaterFilter", leaves: 4, scrap: 3),
-            Craft("BED", U, 23, "Bed", leaves: 10, wood: 6),
-            Craft("FISHTRAP", U, 22, "FishTrap", ropes: 3, wood: 4),
-            Craft("SAWMILL", U, 18, "Sawmill", scrap: 4, wood: 6),
-            Craft("STOVE", U, 33, "Stove", scrap: 6, wood: 2),
-            Craft("MILL", U, 34, "Mill", ropes: 2, wood: 6),
-            Craft("CANNON", U, 35, "Cannon", scrap: 12, wood: 4),
-            Craft("HOIST", U, 36, "Hoist", ropes: 4, scrap: 4, wood: 8),
-            Craft("DEFENSE", U, 37, "Defense", scrap: 4, wood: 4),
-            Craft("PALMSTAND", U, 38, "PalmStand", leaves: 6, wood: 4),
-            Craft("GENERATOR", U, 39, "Generator", scrap: 15, antenna: 1),
-            Craft("PIER", U, 40, "Pier", ropes: 4, wood: 10),
-            Craft("PORTAL", U, 41, "Portal", scrap: 20, antenna: 2),
-            Craft("LAMP", U, 49, "Lamp", ropes: 1, scrap: 2),
-            Craft("BOAT", U, 50, "Boat", ropes: 4, scrap: 4, wood: 12),
-        };
     }
 }

@@ -155,7 +155,7 @@ public class Cooking: MonoBehaviour
 
     public void CleanSlot()
     {
-        Debug.Log("wq debug Cooking::CleanSlot method executed..., this.cookSlot.childCount=" + this.cookSlot.childCount + ", tag=" + this.cookSlot.GetChild(0).transform.tag);
+        Debug.Log("wq debug Cooking::CleanSlot method executed..., this.cookSlot.childCount=" + this.cookSlot.childCount + ", tag=" + (this.cookSlot.childCount > 0 ? this.cookSlot.GetChild(0).transform.tag : string.Empty));
         // Stock keys whose count has dropped to zero or below are removed, so the inventory does
         // not keep empty entries.
         if (this.cookSlot.childCount > 0 && this.cookSlot.GetChild(0).transform.tag == "FishOb")

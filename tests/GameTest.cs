@@ -48,6 +48,33 @@ public abstract class GameTest : IDisposable
     protected static void Click(string path, string method, string arg = null) { Commands.Click(path, method, arg); }
     protected static void Touch(string a, string b) { Commands.Touch(a, b); }
     protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }
+    /// <summary>Turns the player and tilts the camera so that the view's centre is on the point.</summary>
+    protected static void LookAt(Vector3 point)
+    {
+        Transform cam = Find("Player/Pivot/MainCamera").transform;
+        Vector3 d = point - cam.position;
+        Find("Player").transform.rotation = Quaternion.Euler(0, (float)System.Math.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
+        float flat = Mathf.Sqrt(d.x * d.x + d.z * d.z);
+        cam.localEulerAngles = new Vector3((float)(-System.Math.Atan2(d.y, flat) * Mathf.Rad2Deg), 0, 0);
+    }
+
+    /// <summary>Puts an item in the bar with the given stored count; returns its slot.</summary>
+    protected static int InBar(int id, string key, int count)
+    {
+        PlayerPrefs.SetInt(key, count);
+        Assert.True(Inventory.AddNewToItemsPanel(id, count));
+        return System.Array.IndexOf(Bar, id);
+    }
+
+    protected static void Tap(int slot) { Click("GameController", "ItemPanelSelect", slot.ToString()); }
+
+    protected static GameObject Place(string piece, Vector3 at)
+    {
+        var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/" + piece), at, Quaternion.identity);
+        Get<SaveManager>("GameController").CreateNew(piece, at, Vector3.zero);
+        return go;
+    }
+
     protected static Inventory Inventory { get { return Get<Inventory>("GameController"); } }
     protected static PlayerStats Stats { get { return Get<PlayerStats>("Player"); } }
 

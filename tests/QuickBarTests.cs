@@ -4,15 +4,6 @@ using Xunit;
 
 public class QuickBarTests : GameTest
 {
-    static int InBar(int id, string key, int count)
-    {
-        PlayerPrefs.SetInt(key, count);
-        Assert.True(Inventory.AddNewToItemsPanel(id, count));
-        return Array.IndexOf(Bar, id);
-    }
-
-    static void Tap(int slot) { Click("GameController", "ItemPanelSelect", slot.ToString()); }
-
     static string Hands { get { return Get<AnimationManager>("Player").animationState.Method.Name; } }
 
     /// <summary>Aims the camera from the raft's edge at the sea (down) or at the sky (up).</summary>
