@@ -11,7 +11,10 @@ public static class Commands
 {
     /// <summary>An object by name or path ("UI/ItemPanel/Slot0"); a path part may be a child index.
     /// The first part names any object of the scene, active ones first.</summary>
-    public static GameObject Find(string path)
+    public static GameObject Find(string path) { return Find(path, typeof(Transform)); }
+
+    /// <summary>The first such object that has a component of the given type.</summary>
+    public static GameObject Find(string path, Type with)
     {
         string[] parts = path.Split('/');
         GameObject[] all = Engine.Objects();
@@ -20,14 +23,14 @@ public static class Commands
             Transform t = start.transform;
             for (int i = 1; i < parts.Length && t != null; i++)
                 t = int.TryParse(parts[i], out int index) ? (index < t.childCount ? t.GetChild(index) : null) : t.Find(parts[i]);
-            if (t != null) return t.gameObject;
+            if (t != null && t.GetComponent(with) != null) return t.gameObject;
         }
         return null;
     }
 
-    static GameObject Need(string path)
+    static GameObject Need(string path, Type with = null)
     {
-        GameObject go = Find(path);
+        GameObject go = Find(path, with ?? typeof(Transform));
         if (go == null) throw new ArgumentException("no object " + path);
         return go;
     }
@@ -55,10 +58,11 @@ public static class Commands
         throw new ArgumentException(path + " has no method " + method);
     }
 
-    /// <summary>A contact between two objects' colliders begins (touch) or ends (leave).</summary>
+    /// <summary>A contact between two objects' colliders begins (touch) or ends (leave); the names
+    /// are those of objects with a collider.</summary>
     public static void Touch(string a, string b, bool enter = true)
     {
-        Physics.Contact(Need(a).GetComponent<Collider>(), Need(b).GetComponent<Collider>(), enter);
+        Physics.Contact(Need(a, typeof(Collider)).GetComponent<Collider>(), Need(b, typeof(Collider)).GetComponent<Collider>(), enter);
     }
 
     public static string Show(string path)

@@ -93,7 +93,7 @@ static class Prefabs
         GameObject go = Obj(name, layer: 13);
         go.Box(0.3f, 0.3f, 0.3f);
         go.Add<Rigidbody>();
-        go.Add<Float>(f => { f.itHook = true; f.speed = 5; });
+        go.Add<Float>(f => f.itHook = true);
         return go.transform;
     }
 
