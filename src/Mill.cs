@@ -142,6 +142,13 @@ public class Mill : MonoBehaviour
 					}
 		}
 
+		// The slot is unlocked as soon as the batch is done, before the meal is handed over.
+		if (isCompleted && !millSlot.GetComponent<Slot> ().enabled) 
+		{
+			millSlot.GetComponent<Slot> ().enabled = true;
+			millSlot.GetComponent<Slot> ().SetBackgroundState (true);
+		}
+
 		// Output is only produced while the mill's parent panel is active, so a finished mill
 		// waits until opened.
 		if (isCompleted && millSlot.transform.parent.gameObject.activeSelf) 
@@ -177,12 +184,6 @@ public class Mill : MonoBehaviour
 				isCompleted = false;
                         inventoryManager.dHandlerUpdate();
 			}
-		}
-
-		if (isCompleted && !millSlot.GetComponent<Slot> ().enabled) 
-		{
-			millSlot.GetComponent<Slot> ().enabled = true;
-			millSlot.GetComponent<Slot> ().SetBackgroundState (true);
 		}
 	}
 }
