@@ -67,9 +67,10 @@ static class Prefabs
             message.Add<MessageBlock>(m => m._text = messageText);
             hook = Hook("Hook");
             devilHook = Hook("DevilHook");
-            GameObject b = Obj("Bobber");
+            GameObject b = Obj("Bobber", layer: 13);
             b.Box(0.1f, 0.1f, 0.1f);
-            b.Add<Rigidbody>(r => r.mass = 0.1f);
+            b.Add<Rigidbody>(r => r.drag = 2f);
+            b.Add<Float>();
             bobber = b.transform;
             CraftPanels();
             Pieces();
@@ -92,7 +93,7 @@ static class Prefabs
     {
         GameObject go = Obj(name, layer: 13);
         go.Box(0.3f, 0.3f, 0.3f);
-        go.Add<Rigidbody>();
+        go.Add<Rigidbody>(r => r.drag = 1f);
         go.Add<Float>(f => f.itHook = true);
         return go.transform;
     }

@@ -75,6 +75,15 @@ public abstract class GameTest : IDisposable
         return go;
     }
 
+    /// <summary>For long waits: hunger, thirst and sanity stop draining, so the player does not starve.</summary>
+    protected static void KeepFed() { Stats.powerHungry = Stats.powerThirst = Stats.powerBrain = 0; }
+
+    /// <summary>True when a message with that text is on screen (or still queued).</summary>
+    protected static bool Shown(string text)
+    {
+        return MessageArray.message.Contains(text) || System.Linq.Enumerable.Any(Engine.Objects(), o => o.GetComponent<MessageBlock>() != null && o.GetComponent<MessageBlock>().message == text);
+    }
+
     protected static Inventory Inventory { get { return Get<Inventory>("GameController"); } }
     protected static PlayerStats Stats { get { return Get<PlayerStats>("Player"); } }
 

@@ -74,6 +74,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float mass = 1f;
+        public float drag;
         public bool isKinematic;
         public bool useGravity = true;
         public Vector3 centerOfMass;
@@ -98,6 +99,7 @@ namespace UnityEngine
         {
             if (isKinematic) return;
             if (useGravity) velocity += Physics.gravity * dt;
+            velocity *= Mathf.Clamp01(1f - drag * dt);
             transform.position += velocity * dt;
         }
     }
