@@ -70,17 +70,18 @@ public class PickupTests : GameTest
         Assert.True(hook.GetComponent<Rigidbody>().velocity.magnitude > 1);
         Assert.Equal("HookDrop", Get<AnimationManager>("Player").animationState.Method.Name);
 
-        Wait(2f);
+        Wait(1f);
+        for (int i = 0; i < 150 && hook.transform.position.y >= 0.3f; i++) Engine.Frame(1f / 30f);
         wood.transform.position = hook.transform.position;
         Touch("Hook(Clone)", "Wood(Clone)");
         Assert.Equal("Hook", hook.tag);
         Assert.Equal(hook.transform, wood.transform.parent);
         Click("UI/Buttons/HookButton", "OnPointerDown");
         float far = Vector3.Distance(hook.transform.position, Find("Player").transform.position);
-        Wait(0.5f);
-        Assert.True(Vector3.Distance(hook.transform.position, Find("Player").transform.position) < far - 2);
+        Wait(0.2f);
+        Assert.True(Vector3.Distance(hook.transform.position, Find("Player").transform.position) < far - 1);
         Click("UI/Buttons/HookButton", "OnPointerUp");
-        Wait(0.5f);
+        Assert.Equal(0, Float.hookSpeed);
         PickUp(wood);
         Assert.Equal(21, Pref("Wood"));
     }
