@@ -268,7 +268,7 @@ static class Prefabs
         portal.GetComponent<BoxCollider>().isTrigger = true;
         portal.Add<Portal>();
 
-        Obj("Light", (Resources.Load("Prefabs/Lamp") as GameObject).transform.GetChild(0), active: false);
+        // A lamp's child 0 is its light, which the generator switches.
         (Resources.Load("Prefabs/Lamp") as GameObject).tag = "Light";
 
         GameObject bed = Resources.Load("Prefabs/Bed") as GameObject;
