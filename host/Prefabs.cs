@@ -112,8 +112,10 @@ static class Prefabs
         Obj("Count", resource.transform).Add<Text>().gameObject.Add<ResourceUpdate>();
     }
 
-    /// <summary>A raft piece: layer 9, child 0 its model, child 1 the prompt button that
-    /// ItemAbserb shows near a station.</summary>
+    static readonly string[] stations = { "Cooking", "WaterFilter", "Mill", "Stove", "FishTrap", "Hoist", "Cannon", "Bed", "Sawmill", "Boat", "Pier" };
+
+    /// <summary>A raft piece: layer 9, child 0 its model; a station's child 1 holds the prompt
+    /// button that ItemAbserb shows near it.</summary>
     static GameObject Piece(string name, string tag, float x, float y, float z)
     {
         GameObject go = Obj(name, tag: tag, layer: 9);
@@ -129,7 +131,7 @@ static class Prefabs
             d.leaves = craft.leavesCount; d.scrap = craft.scrapCount; d.log = craft.legCount; d.ropes = craft.ropesCount; d.wood = craft.woodCount;
         });
         Obj("Model", go.transform);
-        Button(Obj("Canvas", go.transform).transform, "Button", name, false);
+        if (stations.Contains(name)) Button(Obj("Canvas", go.transform).transform, "Button", name, false);
         Resources.Register("Prefabs/" + name, go);
         GameObject menu = Obj("menu" + name, layer: 9);
         menu.Box(x, y, z);
