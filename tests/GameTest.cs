@@ -22,9 +22,11 @@ public abstract class GameTest : IDisposable
         Scenes.Register();
     }
 
+    /// <summary>A script's exception is logged and the frame goes on, as in Unity; no test may cause one.</summary>
     public void Dispose()
     {
         if (File.Exists(prefs)) File.Delete(prefs);
+        Assert.Equal(0, Engine.exceptions);
     }
 
     protected static void Load(int scene)

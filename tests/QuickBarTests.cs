@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +25,7 @@ public class QuickBarTests : GameTest
         Assert.Equal(1, Pref("Coconut"));
         Assert.Equal(55f, Stats.currentHungry);
         Assert.Equal(65f, Stats.currentThirst);
+        Assert.Equal("Drink", Get<AudioSource>("GameController").played.Last().name);
 
         Stats.currentHungry = 95;
         Stats.currentThirst = 95;

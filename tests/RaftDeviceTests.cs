@@ -124,5 +124,7 @@ public class RaftDeviceTests : GameTest
         Assert.Equal(0.01f, sky.daySpeed);
         Assert.True(Find("UI/Buttons").activeSelf);
         Assert.False(Find("Bed(Clone)/SleepCamera").activeSelf);
+        Engine.Pause(true);
+        Assert.InRange(PlayerPrefs.GetFloat("Playtime"), 8f, 11f);
     }
 }
