@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine;
 using Xunit;
 
 public class GameStartTests : GameTest

@@ -16,18 +16,16 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
         static float frameDelta;
         public static float deltaTime { get { return inFixed ? fixedDeltaTime : frameDelta; } }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get { return scaled; } }
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             frameDelta = dt * timeScale;
             scaled += frameDelta;
         }
-        internal static void Reset() { scaled = 0; frameDelta = 0; unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; inFixed = false; }
+        internal static void Reset() { scaled = 0; frameDelta = 0; frameCount = 0; timeScale = 1f; inFixed = false; }
     }
 
     public static class Debug

@@ -92,11 +92,9 @@ namespace UnityEngine
     {
         Dictionary<string, float> floats = new Dictionary<string, float>();
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        /// <summary>Stand-in only: the state last played.</summary>
-        public string state { get; private set; }
+        string state;
 
         public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
         public void Play(string stateName) { state = stateName; }
@@ -112,14 +110,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
-        public float volume = 1f;
         float left;
         /// <summary>Stand-in only: the clips played as one-shots, latest last.</summary>
         [NonSerialized] public readonly List<AudioClip> played = new List<AudioClip>();
 
         public bool isPlaying { get { return left > 0; } }
-        public void Play() { if (clip != null) { left = loop ? float.PositiveInfinity : Math.Max(clip.length, 0.0001f); played.Add(clip); } }
+        public void Play() { if (clip != null) { left = Math.Max(clip.length, 0.0001f); played.Add(clip); } }
         public void Stop() { left = 0; }
         public void PlayOneShot(AudioClip clip) { if (clip != null) played.Add(clip); }
         internal override void Advance(float dt) { if (enabled && left > 0) left -= dt; }
@@ -183,9 +179,7 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         Vector3[] positions = new Vector3[2];
-        public int positionCount { get { return positions.Length; } set { Array.Resize(ref positions, value); } }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
     }
 
     public class Sprite : Object

@@ -18,16 +18,7 @@ namespace UnityEngine
             co.Resume();
             return co;
         }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = Engine.FindMethod(GetType(), methodName);
-            return StartCoroutine((IEnumerator)m.Invoke(this, new object[0]));
-        }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in Engine.coroutines) if (co.owner == this && co.Runs(routine)) co.done = true;
-        }
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = -1 }); }
@@ -35,9 +26,6 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
         }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
-        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.owner == this && i.method == methodName); }
     }
 
     public class YieldInstruction { }
@@ -54,7 +42,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     /// <summary>A running coroutine: a stack of enumerators and what the top one waits for.</summary>
@@ -72,8 +59,6 @@ namespace UnityEngine
             this.owner = owner;
             stack.Push(routine);
         }
-
-        internal bool Runs(IEnumerator routine) { return stack.Contains(routine); }
 
         /// <summary>True when the coroutine may go on at this point of the frame.</summary>
         internal bool Ready(bool endOfFrame)

@@ -76,7 +76,6 @@ namespace UnityEngine
         public float mass = 1f;
         public float drag;
         public bool isKinematic;
-        public bool useGravity = true;
         public Vector3 centerOfMass;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -98,7 +97,7 @@ namespace UnityEngine
         internal override void Step(float dt)
         {
             if (isKinematic) return;
-            if (useGravity) velocity += Physics.gravity * dt;
+            velocity += Physics.gravity * dt;
             velocity *= Mathf.Clamp01(1f - drag * dt);
             transform.position += velocity * dt;
         }
