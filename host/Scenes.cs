@@ -172,6 +172,7 @@ public static class Scenes
         Hook hook = hookPoint.Add<Hook>(h => { h.hookPrefab = Prefabs.hook; h.hookDevil = Prefabs.devilHook; h.powerImage = power; h.hookButton = hookButton; });
 
         player.Add<FirstPersonController>(f => f.cameraTransform = cam.transform);
+        player.Add<HoistTrigger>();
         player.Add<AnimationManager>(a =>
         {
             AnimationManager.AnimationSet Clip(string clip) { return new AnimationManager.AnimationSet { animation = new AnimationClip(clip, 1f) }; }
