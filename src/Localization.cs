@@ -145,6 +145,9 @@ public class Localization : MonoBehaviour
             case "SP":
                 ProtectedPrefs.SetInt("Language", 7);
                 break;
+            case "TR":
+                ProtectedPrefs.SetInt("Language", 8);
+                break;
             default:
                 ProtectedPrefs.SetInt("Language", 0);
                 break;

@@ -44,6 +44,12 @@ public class MenuTests : GameTest
         Click("MainMenu", "Load");
         Wait(0.2f);
         Assert.Equal(3, Pref("Language"));
+
+        Load(0);
+        for (int i = 0; i < 6; i++) Click("MainMenu", "ChangeLanguage");
+        Assert.Equal("TR", Localization.GetLanguage());
+        Commands.Run("quit");
+        Assert.Equal(8, Pref("Language"));
     }
 
     [Fact]
