@@ -14,7 +14,9 @@ public static class Commands
     public static GameObject Find(string path) { return Find(path, typeof(Transform)); }
 
     /// <summary>The first such object that has a component of the given type.</summary>
-    public static GameObject Find(string path, Type with)
+    public static GameObject Find(string path, Type with) { return Find(path, t => t.GetComponent(with) != null); }
+
+    static GameObject Find(string path, Func<Transform, bool> fits)
     {
         string[] parts = path.Split('/');
         GameObject[] all = Engine.Objects();
@@ -23,7 +25,7 @@ public static class Commands
             Transform t = start.transform;
             for (int i = 1; i < parts.Length && t != null; i++)
                 t = int.TryParse(parts[i], out int index) ? (index < t.childCount ? t.GetChild(index) : null) : t.Find(parts[i]);
-            if (t != null && t.GetComponent(with) != null) return t.gameObject;
+            if (t != null && fits(t)) return t.gameObject;
         }
         return null;
     }
@@ -35,15 +37,22 @@ public static class Commands
         return go;
     }
 
-    /// <summary>What a UI button's click does: calls the method of that object (or of one of its
-    /// components), with the argument given or with the pointer's event data.</summary>
+    static MethodInfo Method(object target, string method)
+    {
+        return target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == method && x.GetParameters().Length <= 1);
+    }
+
+    static object[] Targets(GameObject go) { return new object[] { go }.Concat(go.GetComponents<Component>()).ToArray(); }
+
+    /// <summary>What a UI button's click does: calls the public method of that object (or of one of its
+    /// components), with the argument given or with the pointer's event data. Of the objects with that
+    /// name, the first that has the method is meant.</summary>
     public static void Click(string path, string method, string arg = null)
     {
-        GameObject go = Need(path);
-        foreach (object target in new object[] { go }.Concat(go.GetComponents<Component>()))
+        GameObject go = Find(path, t => Targets(t.gameObject).Any(c => Method(c, method) != null)) ?? Need(path);
+        foreach (object target in Targets(go))
         {
-            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length <= 1);
+            MethodInfo m = Method(target, method);
             if (m == null) continue;
             ParameterInfo[] ps = m.GetParameters();
             object[] args = new object[ps.Length];
@@ -68,7 +77,8 @@ public static class Commands
     public static string Show(string path)
     {
         GameObject go = Need(path);
-        string s = path + ": " + (go.activeInHierarchy ? "active" : "inactive");
+        Vector3 at = go.transform.position;
+        string s = path + ": " + (go.activeInHierarchy ? "active" : "inactive") + string.Format(CultureInfo.InvariantCulture, " at ({0:F2}, {1:F2}, {2:F2})", at.x, at.y, at.z);
         foreach (Text t in go.GetComponentsInChildren<Text>()) s += " | " + t.name + " \"" + t.text + "\"";
         Image img = go.GetComponent<Image>();
         if (img != null) s += string.Format(CultureInfo.InvariantCulture, " | image {0} fill {1:0.00}{2}", img.sprite == null ? "none" : img.sprite.name, img.fillAmount, img.enabled ? "" : " hidden");
@@ -95,10 +105,10 @@ public static class Commands
             case "touch": Touch(w[1], w[2]); return null;
             case "leave": Touch(w[1], w[2], false); return null;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); return null;
-            case "axis": Input.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); return null;
+            case "axis": Input.SetAxis(string.Join(" ", w.Skip(1).Take(w.Length - 2)), float.Parse(w[w.Length - 1], CultureInfo.InvariantCulture)); return null;
             case "wait": Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); return null;
             case "show": return Show(w[1]);
-            case "pref": return Pref(w[1]);
+            case "pref": return Pref(string.Join(" ", w.Skip(1)));
             case "quit": Application.Quit(); return null;
             default: throw new ArgumentException("unknown command " + w[0]);
         }

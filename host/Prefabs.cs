@@ -115,11 +115,12 @@ static class Prefabs
     static readonly string[] stations = { "Cooking", "WaterFilter", "Mill", "Stove", "FishTrap", "Hoist", "Cannon", "Bed", "Sawmill", "Boat", "Pier" };
 
     /// <summary>A raft piece: layer 9, child 0 its model; a station's child 1 holds the prompt
-    /// button that ItemAbserb shows near it.</summary>
+    /// button that ItemAbserb shows near it. A piece stands on its pivot; a flat one (floor, roof)
+    /// has its top there, so what is built on it and the hoist's platform rest on that top.</summary>
     static GameObject Piece(string name, string tag, float x, float y, float z)
     {
         GameObject go = Obj(name, tag: tag, layer: 9);
-        go.Box(x, y, z).center = new Vector3(0, y < 1 ? 0 : y / 2, 0);
+        go.Box(x, y, z).center = new Vector3(0, y < 1 ? -y / 2 : y / 2, 0);
         go.Add<Rigidbody>(r => r.isKinematic = true);
         go.Add<FoundationHP>();
         // Taking a piece down with the crowbar refunds what its craft cost.
@@ -163,7 +164,7 @@ static class Prefabs
             bool flat = name == "Floor" || name == "Roof";
             GameObject prefab = Piece(name, name == "Roof" ? "Roof" : flat ? "Foundation" : name, flat ? 2 : 1, flat ? 0.2f : 1, flat ? 2 : 1);
             GameObject preview = Obj(name + "Preview");
-            preview.Box(flat ? 2 : 1, flat ? 0.2f : 1, flat ? 2 : 1, true).center = new Vector3(0, flat ? 0 : 0.5f, 0);
+            preview.Box(flat ? 2 : 1, flat ? 0.2f : 1, flat ? 2 : 1, true).center = new Vector3(0, flat ? -0.1f : 0.5f, 0);
             preview.Add<PreviewObject>();
             ObjectSorts sort = i == 0 || i == 4 ? ObjectSorts.foundation : i == 1 ? ObjectSorts.column : i == 2 ? ObjectSorts.wall
                 : i == 3 || i == 7 ? ObjectSorts.ladder : ObjectSorts.decoration;
@@ -228,17 +229,19 @@ static class Prefabs
             c.progressUi = Picture(Obj("Panel", cannon.transform, active: false).transform, "Progress");
         });
 
-        // The hoist's base stands on a floor; its platform goes up to the stop above and down to the floor.
+        // The hoist's base stands on a floor; its platform goes up to the stop above and down to the floor's
+        // top. The platform's ray point is just above it, so that its rays start outside the floor below
+        // and inside the stop above; a call from the stop's floor sends the platform to the stop's height.
         GameObject hoist = Resources.Load("Prefabs/Hoist") as GameObject;
         hoist.GetComponent<BoxCollider>().size = new Vector3(1, 0.2f, 1);
         hoist.GetComponent<BoxCollider>().center = new Vector3(0, 0.1f, 0);
         hoist.Clips("HoistMove");
         AudioSource hoistSound = hoist.Sound("Hoist");
-        GameObject platform = Obj("Platform", hoist.transform).At(0, 0.2f, 0);
+        GameObject platform = Obj("Platform", hoist.transform);
         platform.Add<Rigidbody>(r => r.isKinematic = true);
-        Transform ray = Obj("Raycast", platform.transform).At(0.8f, 0, 0).transform;
+        Transform ray = Obj("Raycast", platform.transform).At(0.8f, 0.05f, 0).transform;
         Obj("UpperStop", hoist.transform, "HoistTrigger", 9).At(0.8f, 2.7f, 0).Box(0.2f, 0.2f, 0.2f);
-        GameObject call = Obj("HoistCall", hoist.transform, "HoistCall").At(0, 3.2f, 0);
+        GameObject call = Obj("HoistCall", hoist.transform, "HoistCall").At(0, 2.7f, 0);
         call.Box(0.5f, 0.5f, 0.5f, true);
         call.Add<HoistCall>(h => { h.raycast = Obj("Raycast", call.transform).transform; h.callButton = Button(call.transform, "CallButton", "", false); });
         call.GetComponent<HoistCall>().enabled = false;
@@ -305,7 +308,8 @@ static class Prefabs
 
         shark = Obj("Shark", tag: "Shark", layer: 12);
         shark.Box(1, 1, 3, true);
-        shark.Clips("Idle", "Attack", "SharkDie");
+        // The death clip holds its last pose, so the shark dies once.
+        shark.Clips("Idle", "Attack", "SharkDie")["SharkDie"].wrapMode = WrapMode.ClampForever;
         Obj("Head", shark.transform, layer: 12).At(0, 0, 1.5f).Box(0.8f, 0.8f, 0.8f, true).gameObject.Add<SharkHeadTrigger>();
         Obj("Body", shark.transform);
         GameObject wood2 = Obj("WoodParticle", shark.transform, active: false);
@@ -334,6 +338,7 @@ static class Prefabs
     {
         bear = Animal("Bear", 0, 150f);
         boar = Animal("Boar", 1, 80f);
+        Set(bear.GetComponent<AnimalAI>(), "shakeEffect", true);
         palm = Obj("PalmTreeNew", tag: "Tree", layer: 18);
         palm.Box(0.6f, 4f, 0.6f).material.staticFriction = 0.55f;
         palm.GetComponent<BoxCollider>().center = new Vector3(0, 2, 0);

@@ -63,9 +63,12 @@ public static class Scenes
 
     static void Game()
     {
-        GameObject water = Obj("Water", tag: "Water", layer: 4).At(0, -50, 0);
+        // The sea: a trigger that the player swims in, and a surface that the hook lands on, both just
+        // below the raft's floors.
+        GameObject water = Obj("Water", tag: "Water", layer: 4).At(0, -50.1f, 0);
         water.Box(4000, 100, 4000, true);
         water.Add<Water>();
+        Obj("SeaSurface", layer: 4).At(0, -0.6f, 0).Box(4000, 1, 4000);
         GameObject seaFloor = Obj("SeaFloor").At(0, -30, 0);
         seaFloor.Box(4000, 1, 4000);
         seaFloor.Add<DestroyObjects>();

@@ -56,8 +56,9 @@ public class CreatureTests : GameTest
         Wait(0.5f);
         Assert.Equal(1, Pref("SharkMeat"));
         Assert.Contains(30, Bar);
-        Wait(8f);
+        Wait(10f);
         Assert.False(shark);
+        Assert.Equal(1, Pref("SharkMeat"));
         Assert.Single(Engine.Objects(), o => o.GetComponent<SharkAI>() != null);
         Assert.Equal(120, SharkAI.health);
     }
@@ -72,9 +73,12 @@ public class CreatureTests : GameTest
         Wait(2f);
         Assert.NotEqual(start, bear.transform.position);
 
+        Transform cam = Find("Player/Pivot/MainCamera").transform;
+        Vector3 rest = cam.localPosition;
         Find("Player").transform.position = bear.transform.position + new Vector3(0, 1, 4);
         Wait(0.5f);
         Assert.True(bear.GetComponent<Animation>().IsPlaying("Run"));
+        Assert.NotEqual(rest, cam.localPosition);
         Wait(5f);
         Assert.True(Vector3.Distance(bear.transform.position, Find("Player").transform.position) < 3);
         Assert.True(Stats.currentHealth < 100);
@@ -93,5 +97,6 @@ public class CreatureTests : GameTest
         Assert.Equal(2, Pref("AnimalMeat"));
         Assert.Equal(2, Pref("AnimalSkin"));
         Assert.False(bear);
+        Assert.Equal(rest, cam.localPosition);
     }
 }

@@ -7,8 +7,7 @@ public class FishingTests : GameTest
     static void Cast()
     {
         StartGame();
-        Find("Player").transform.rotation = Quaternion.Euler(0, 180, 0);
-        Find("Player/Pivot/MainCamera").transform.localEulerAngles = new Vector3(30, 0, 0);
+        LookAt(new Vector3(1, 0, -2));
         Tap(InBar(12, "FishRog", 1));
         Wait(1f);
         Assert.NotNull(Commands.Find("Bobber(Clone)", typeof(Rigidbody)));

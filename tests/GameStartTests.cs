@@ -42,20 +42,20 @@ public class GameStartTests : GameTest
     {
         StartGame();
         Transform player = Find("Player").transform;
-        Input.SetAxis("Vertical", 1);
+        Commands.Run("axis Vertical 1");
         Wait(1f);
         Assert.InRange(player.position.z, 2.9f, 3.1f);
-        Input.SetAxis("Vertical", 0);
-        Input.SetAxis("Mouse X", 10);
+        Commands.Run("axis Vertical 0");
+        Commands.Run("axis Mouse X 10");
         Engine.Frame(1f / 30f);
         Assert.Equal(MouseLook.Sensitivity * 10, player.eulerAngles.y, 3);
-        Input.SetAxis("Mouse X", 0);
-        Input.SetAxis("Mouse Y", -10);
+        Commands.Run("axis Mouse X 0");
+        Commands.Run("axis Mouse Y -10");
         Engine.Frame(1f / 30f);
         Assert.Equal(MouseLook.Sensitivity * 10, Find("Player/Pivot/MainCamera").transform.localEulerAngles.x, 3);
 
         Get<FirstPersonController>("Player").enabled = false;
-        Input.SetAxis("Vertical", 1);
+        Commands.Run("axis Vertical 1");
         Vector3 at = player.position;
         Wait(1f);
         Assert.Equal(at, player.position);

@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
         MessageArray.message.Clear();
         Hook.hooking = false;
         Float.hookSpeed = 0;
+        Building.isBuilding = false;
         Scenes.Register();
     }
 
@@ -50,14 +51,26 @@ public abstract class GameTest : IDisposable
     protected static void Click(string path, string method, string arg = null) { Commands.Click(path, method, arg); }
     protected static void Touch(string a, string b) { Commands.Touch(a, b); }
     protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }
-    /// <summary>Turns the player and tilts the camera so that the view's centre is on the point.</summary>
+    /// <summary>Turns the player and tilts the camera by the look axes, as the player's input comes in
+    /// (each typed command followed by a frame), so that the view's centre is on the point.</summary>
     protected static void LookAt(Vector3 point)
     {
         Transform cam = Find("Player/Pivot/MainCamera").transform;
         Vector3 d = point - cam.position;
-        Find("Player").transform.rotation = Quaternion.Euler(0, (float)System.Math.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
-        float flat = Mathf.Sqrt(d.x * d.x + d.z * d.z);
-        cam.localEulerAngles = new Vector3((float)(-System.Math.Atan2(d.y, flat) * Mathf.Rad2Deg), 0, 0);
+        float turn = (float)System.Math.Atan2(d.x, d.z) * Mathf.Rad2Deg - Find("Player").transform.eulerAngles.y;
+        float tilt = (float)(-System.Math.Atan2(d.y, Mathf.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg) - cam.localEulerAngles.x;
+        foreach (string line in new[] { "axis Mouse X " + Axis(turn), "axis Mouse X 0", "axis Mouse Y " + Axis(-tilt), "axis Mouse Y 0" })
+        {
+            Commands.Run(line);
+            Engine.Frame(1f / 30f);
+        }
+    }
+
+    /// <summary>The axis value that turns by the given angle, the shorter way round.</summary>
+    static string Axis(float degrees)
+    {
+        degrees = ((degrees % 360 + 540) % 360) - 180;
+        return (degrees / MouseLook.Sensitivity).ToString("R", System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>Puts an item in the bar with the given stored count; returns its slot.</summary>

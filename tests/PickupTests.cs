@@ -12,6 +12,22 @@ public class PickupTests : GameTest
 
     static void PickUp(GameObject item) { Touch("Player/ItemAbserb", item.name); }
 
+    /// <summary>Charges and throws the hook; returns it once it is down on the sea.</summary>
+    static GameObject Throw()
+    {
+        Click("UI/Buttons/HookButton", "OnPointerDown");
+        Wait(0.5f);
+        Assert.True(Get<UnityEngine.UI.Image>("UI/Buttons/HookButton/Power").fillAmount > 0.3f);
+        Click("UI/Buttons/HookButton", "OnPointerUp");
+        Wait(0.1f);
+        GameObject hook = Commands.Find("Hook(Clone)", typeof(Rigidbody));
+        Assert.True(hook.GetComponent<Rigidbody>().velocity.magnitude > 1);
+        Assert.Equal("HookDrop", Get<AnimationManager>("Player").animationState.Method.Name);
+        Wait(1f);
+        for (int i = 0; i < 150 && hook.transform.position.y >= 0.3f; i++) Engine.Frame(1f / 30f);
+        return hook;
+    }
+
     [Fact]
     public void FloatingDebrisIsPickedUpIntoTheCounts()
     {
@@ -60,18 +76,17 @@ public class PickupTests : GameTest
     {
         StartGame();
         Tap(0);
-        GameObject wood = Debris("Wood", new Vector3(1, -0.1f, 8));
+        GameObject hook = Throw();
+        Touch("Hook(Clone)", "SeaSurface");
+        Assert.Equal("Hook", hook.tag);
         Click("UI/Buttons/HookButton", "OnPointerDown");
-        Wait(0.5f);
-        Assert.True(Get<UnityEngine.UI.Image>("UI/Buttons/HookButton/Power").fillAmount > 0.3f);
+        Wait(3f);
+        Assert.False(hook);
         Click("UI/Buttons/HookButton", "OnPointerUp");
         Wait(0.1f);
-        GameObject hook = Commands.Find("Hook(Clone)", typeof(Rigidbody));
-        Assert.True(hook.GetComponent<Rigidbody>().velocity.magnitude > 1);
-        Assert.Equal("HookDrop", Get<AnimationManager>("Player").animationState.Method.Name);
 
-        Wait(1f);
-        for (int i = 0; i < 150 && hook.transform.position.y >= 0.3f; i++) Engine.Frame(1f / 30f);
+        GameObject wood = Debris("Wood", new Vector3(1, -0.1f, 8));
+        hook = Throw();
         wood.transform.position = hook.transform.position;
         Touch("Hook(Clone)", "Wood(Clone)");
         Assert.Equal("Hook", hook.tag);

@@ -8,11 +8,7 @@ public class QuickBarTests : GameTest
     static string Hands { get { return Get<AnimationManager>("Player").animationState.Method.Name; } }
 
     /// <summary>Aims the camera from the raft's edge at the sea (down) or at the sky (up).</summary>
-    static void Aim(bool atSea)
-    {
-        Find("Player").transform.rotation = Quaternion.Euler(0, 180, 0);
-        Find("Player/Pivot/MainCamera").transform.localEulerAngles = new Vector3(atSea ? 30 : -30, 0, 0);
-    }
+    static void Aim(bool atSea) { LookAt(new Vector3(1, atSea ? 0 : 3.4f, -2)); }
 
     [Fact]
     public void EatingAndDrinkingRaiseTheStatsAndSpendTheFood()

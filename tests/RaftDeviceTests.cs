@@ -31,21 +31,28 @@ public class RaftDeviceTests : GameTest
         Place("Pier", new Vector3(0, 0.1f, -2));
         Click("Pier(Clone)", "BoatFind");
         Assert.Equal(new Vector3(0, 0.1f, 1), Commands.Find("Boat(Clone)", typeof(Boat)).transform.position);
+        Assert.StartsWith("Boat(Clone): active at (0.00, 0.10, 1.00)", Commands.Run("show Boat(Clone)"));
     }
 
     [Fact]
     public void TheHoistGoesUpDownAndComesWhenCalled()
     {
         StartGame();
-        GameObject hoist = Place("Hoist", new Vector3(2, 0.1f, 0));
+        InBar(36, "Hoist", 1);
+        GameObject hoist = Place("Hoist", new Vector3(2, 0, 0));
         Transform platform = hoist.transform.Find("Platform");
+        GameObject up = hoist.transform.Find("Canvas/Button/Up").gameObject, down = hoist.transform.Find("Canvas/Button/Down").gameObject;
         Wait(0.1f);
-        Assert.True(hoist.transform.Find("Canvas/Button/Up").gameObject.activeSelf);
-        Assert.False(hoist.transform.Find("Canvas/Button/Down").gameObject.activeSelf);
+        Assert.True(up.activeSelf);
+        Assert.False(down.activeSelf);
         Click("Hoist(Clone)", "arrowUp");
         Wait(3f);
-        Assert.Equal(2.8f, platform.position.y, 3);
-        Assert.True(hoist.transform.Find("Canvas/Button/Down").gameObject.activeSelf);
+        Assert.Equal(2.7f, platform.position.y, 3);
+        Assert.True(down.activeSelf && !up.activeSelf);
+        Click("Hoist(Clone)", "arrowDown");
+        Wait(3f);
+        Assert.Equal(0f, platform.position.y, 3);
+        Assert.True(up.activeSelf && !down.activeSelf);
         Click("Hoist(Clone)", "arrowDown");
         Wait(3f);
         Assert.Equal(0f, platform.position.y, 3);
@@ -54,7 +61,7 @@ public class RaftDeviceTests : GameTest
         Assert.True(hoist.transform.Find("HoistCall/CallButton").gameObject.activeSelf);
         Click("Hoist(Clone)/HoistCall", "CallElevator");
         Wait(3f);
-        Assert.Equal(3.3f, platform.position.y, 3);
+        Assert.Equal(2.7f, platform.position.y, 3);
     }
 
     [Fact]

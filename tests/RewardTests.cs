@@ -42,6 +42,7 @@ public class RewardTests : GameTest
         Click("GameController", "BuyNonConsumable", "0");
         Wait(0.5f);
         Assert.Equal(20, Pref("Wood"));
+        Assert.Throws<System.ArgumentException>(() => Commands.Run("click GameController OnSuccessNC"));
         Assert.False(PlayerPrefs.HasKey("GodMod"));
         Assert.False(PlayerStats.godmod);
         Load(1);

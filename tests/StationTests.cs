@@ -43,7 +43,8 @@ public class StationTests : GameTest
         InventoryTests.Drag("UI/ItemPanel/Slot1/FishCatched(Clone)", "Cooking(Clone)/Panel/cookSlot");
         Wait(10f);
         Engine.Pause(true);
-        float saved = PlayerPrefs.GetFloat("CookState(2.0, 0.1, 0.0)");
+        string pref = Commands.Run("pref CookState(2.0, 0.1, 0.0)");
+        float saved = float.Parse(pref.Substring(pref.LastIndexOf(' ') + 1), System.Globalization.CultureInfo.InvariantCulture);
         Assert.InRange(saved, 0.45f, 0.55f);
         Assert.DoesNotContain(27, Bar);
 

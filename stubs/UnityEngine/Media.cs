@@ -7,6 +7,7 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+    public enum WrapMode { Default = 0, ClampForever = 8 }
 
     public class AnimationClip : Object
     {
@@ -22,11 +23,14 @@ namespace UnityEngine
         public float length;
         public float speed = 1f;
         public float time;
+        /// <summary>ClampForever holds the last pose: the state stays playing at its end.</summary>
+        public WrapMode wrapMode;
         internal bool playing;
         public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
     }
 
-    /// <summary>Named clips; a playing state's time advances with its speed and the clip stops at its end.</summary>
+    /// <summary>Named clips; a playing state's time advances with its speed and the clip stops at its end,
+    /// or holds there with ClampForever.</summary>
     public class Animation : Behaviour
     {
         public AnimationClip clip;
@@ -82,7 +86,8 @@ namespace UnityEngine
             foreach (AnimationState s in states.Where(s => s.playing))
             {
                 s.time += s.speed * dt;
-                if ((s.speed >= 0 && s.time >= s.length) || (s.speed < 0 && s.time <= 0)) { s.playing = false; s.time = 0; }
+                if (s.wrapMode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0, s.length);
+                else if ((s.speed >= 0 && s.time >= s.length) || (s.speed < 0 && s.time <= 0)) { s.playing = false; s.time = 0; }
             }
         }
     }
