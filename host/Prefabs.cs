@@ -164,7 +164,8 @@ static class Prefabs
             bool flat = name == "Floor" || name == "Roof";
             GameObject prefab = Piece(name, name == "Roof" ? "Roof" : flat ? "Foundation" : name, flat ? 2 : 1, flat ? 0.2f : 1, flat ? 2 : 1);
             GameObject preview = Obj(name + "Preview");
-            preview.Box(flat ? 2 : 1, flat ? 0.2f : 1, flat ? 2 : 1, true).center = new Vector3(0, flat ? -0.1f : 0.5f, 0);
+            BoxCollider box = prefab.GetComponent<BoxCollider>();
+            preview.Box(box.size.x, box.size.y, box.size.z, true).center = box.center;
             preview.Add<PreviewObject>();
             ObjectSorts sort = i == 0 || i == 4 ? ObjectSorts.foundation : i == 1 ? ObjectSorts.column : i == 2 ? ObjectSorts.wall
                 : i == 3 || i == 7 ? ObjectSorts.ladder : ObjectSorts.decoration;
