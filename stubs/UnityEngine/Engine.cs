@@ -156,7 +156,9 @@ namespace UnityEngine
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
         }
 
-        internal static void Reparented(GameObject go, bool wasActive)
+        /// <summary>Awake/OnEnable or OnDisable where an object's active state in the hierarchy changed
+        /// (SetActive, a new parent).</summary>
+        internal static void ActiveChanged(GameObject go, bool wasActive)
         {
             if (!go.inScene || loading > 0) return;
             if (!wasActive && go.activeInHierarchy) Activate(go);
@@ -265,10 +267,10 @@ namespace UnityEngine
 
             foreach (MonoBehaviour b in Live())
                 if (!b.started && b.isActiveAndEnabled && b.awoken && !b.destroyed) { b.started = true; Message(b, "Start"); }
-            foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Message(b, "Update");
+            SendStarted("Update");
             ResumeCoroutines(false);
             RunInvokes();
-            foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Message(b, "LateUpdate");
+            SendStarted("LateUpdate");
             foreach (Component c in all.ToList()) if (!c.destroyed && c.gameObject.activeInHierarchy) c.Advance(Time.deltaTime);
 
             fixedTime += Time.deltaTime;
@@ -276,7 +278,7 @@ namespace UnityEngine
             {
                 fixedTime -= Time.fixedDeltaTime;
                 Time.inFixed = true;
-                foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Message(b, "FixedUpdate");
+                SendStarted("FixedUpdate");
                 foreach (Component c in all.ToList()) if (!c.destroyed && c.gameObject.activeInHierarchy) c.Step(Time.fixedDeltaTime);
                 Time.inFixed = false;
             }
@@ -292,6 +294,12 @@ namespace UnityEngine
         }
 
         static List<MonoBehaviour> Live() { return all.OfType<MonoBehaviour>().ToList(); }
+
+        /// <summary>A per-frame message to each started behaviour that is active and enabled.</summary>
+        static void SendStarted(string message)
+        {
+            foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Message(b, message);
+        }
 
         static void ResumeCoroutines(bool endOfFrame)
         {

@@ -39,9 +39,7 @@ namespace UnityEngine
             if (activeSelf_ == value) return;
             bool was = activeInHierarchy;
             activeSelf_ = value;
-            if (!inScene || Engine.loading > 0) return;
-            if (!was && activeInHierarchy) Engine.Activate(this);
-            else if (was && !activeInHierarchy) Engine.Deactivate(this);
+            Engine.ActiveChanged(this, was);
         }
 
         public bool CompareTag(string t) { return tag == t; }

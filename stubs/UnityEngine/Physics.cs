@@ -120,16 +120,12 @@ namespace UnityEngine
             Vector3 dir = direction.normalized;
             if (dir == Vector3.zero) return false;
             bool found = false;
-            foreach (GameObject go in Engine.SceneObjects())
+            foreach (Collider c in Colliders(layerMask))
             {
-                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
-                foreach (Collider c in go.GetComponents<Collider>())
-                {
-                    if (!c.enabled || !Intersect(c.bounds, origin, dir, out float distance, out Vector3 normal)) continue;
-                    if (distance > maxDistance || (found && distance >= hitInfo.distance)) continue;
-                    hitInfo = new RaycastHit { point = origin + dir * distance, normal = normal, distance = distance, collider = c };
-                    found = true;
-                }
+                if (!Intersect(c.bounds, origin, dir, out float distance, out Vector3 normal)) continue;
+                if (distance > maxDistance || (found && distance >= hitInfo.distance)) continue;
+                hitInfo = new RaycastHit { point = origin + dir * distance, normal = normal, distance = distance, collider = c };
+                found = true;
             }
             return found;
         }
@@ -139,17 +135,22 @@ namespace UnityEngine
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask)
         {
             var found = new List<Collider>();
-            foreach (GameObject go in Engine.SceneObjects())
+            foreach (Collider c in Colliders(layerMask))
             {
-                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
-                foreach (Collider c in go.GetComponents<Collider>())
-                {
-                    Bounds b = c.bounds;
-                    if (c.enabled && Math.Abs(b.center.x - center.x) < b.extents.x + halfExtents.x && Math.Abs(b.center.y - center.y) < b.extents.y + halfExtents.y
-                        && Math.Abs(b.center.z - center.z) < b.extents.z + halfExtents.z) found.Add(c);
-                }
+                Bounds b = c.bounds;
+                if (Math.Abs(b.center.x - center.x) < b.extents.x + halfExtents.x && Math.Abs(b.center.y - center.y) < b.extents.y + halfExtents.y
+                    && Math.Abs(b.center.z - center.z) < b.extents.z + halfExtents.z) found.Add(c);
             }
             return found.ToArray();
+        }
+
+        /// <summary>The enabled colliders of active objects on the mask's layers.</summary>
+        static IEnumerable<Collider> Colliders(int layerMask)
+        {
+            foreach (GameObject go in Engine.SceneObjects())
+                if (go.activeInHierarchy && (layerMask & (1 << go.layer)) != 0)
+                    foreach (Collider c in go.GetComponents<Collider>())
+                        if (c.enabled) yield return c;
         }
 
         internal static bool Intersect(Bounds box, Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)

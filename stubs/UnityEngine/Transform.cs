@@ -79,7 +79,7 @@ namespace UnityEngine
                 Vector3 ps = p == null ? Vector3.one : p.lossyScale;
                 localScl = new Vector3(ps.x == 0 ? 0 : scale.x / ps.x, ps.y == 0 ? 0 : scale.y / ps.y, ps.z == 0 ? 0 : scale.z / ps.z);
             }
-            Engine.Reparented(gameObject, wasActive);
+            Engine.ActiveChanged(gameObject, wasActive);
         }
 
         internal void Attach(Transform p)
