@@ -309,8 +309,7 @@ static class Prefabs
 
         shark = Obj("Shark", tag: "Shark", layer: 12);
         shark.Box(1, 1, 3, true);
-        // The death clip holds its last pose, so the shark dies once.
-        shark.Clips("Idle", "Attack", "SharkDie")["SharkDie"].wrapMode = WrapMode.ClampForever;
+        shark.Clips("Idle", "Attack", "SharkDie");
         Obj("Head", shark.transform, layer: 12).At(0, 0, 1.5f).Box(0.8f, 0.8f, 0.8f, true).gameObject.Add<SharkHeadTrigger>();
         Obj("Body", shark.transform);
         GameObject wood2 = Obj("WoodParticle", shark.transform, active: false);

@@ -93,7 +93,7 @@ public class AnimalAI : MonoBehaviour
 		int i;
 		// Up to 30 tries. Each picks a point within 8 units, snaps it to the NavMesh within 4
 		// units (area mask 1), and accepts it only if the agent has a complete path there. If all
-		// 30 fail, the search starts again from the current position.
+		// 30 fail, the animal keeps its current position and Update searches again next frame.
 		for (i = 0; i < 30; i++){
 			Vector3 randomPoint = center + Random.insideUnitSphere * 8f;
 			if (NavMesh.SamplePosition(randomPoint, out hit, 4f, 1)){
@@ -104,7 +104,7 @@ public class AnimalAI : MonoBehaviour
 				}
 			}
 		}
-		return RandomPoint(transform.position);
+		return transform.position;
 	}
 
     //update animal status every frame

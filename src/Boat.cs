@@ -140,6 +140,7 @@ public class Boat : MonoBehaviour
         uiGO.GetChild(2).gameObject.SetActive(true);
         tPlayer.GetChild(1).gameObject.SetActive(true);
         inventoryManager.ResetButtons();
+        CancelInvoke("MovingBoat");
         inBoat = false;
 
         // Left and right button passive

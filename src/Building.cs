@@ -262,7 +262,7 @@ public class Building : MonoBehaviour {
         else if (dir == new Vector3(0, 0, 0)) {
             return Face.Up;
         }
-        else if (dir == new Vector3(1, 1, 1)) {
+        else if (dir == new Vector3(0, -2, 0)) {
             return Face.Down;
         }
         else if (dir == new Vector3(-1, -1, 0)) {

@@ -189,10 +189,10 @@ public class Cases : MonoBehaviour
 
         ShowOptions options = new ShowOptions { resultCallback = HandleShowResult };
 
-        Advertisement.Show("rewardedVideo", options);
         // Near-zero time scale practically freezes the game while the ad plays; every result path
         // sets it back to 1.
         Time.timeScale = 0.0001f;
+        Advertisement.Show("rewardedVideo", options);
     }
 
     void HandleShowResult(ShowResult result)

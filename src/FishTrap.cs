@@ -95,13 +95,13 @@ public class FishTrap : MonoBehaviour
 			if (Advertisement.IsReady ("rewardedVideo") && isCompleted == false) {
 				ShowOptions options = new ShowOptions ();
 				options.resultCallback = HandleShowResult;
-				Advertisement.Show ("rewardedVideo", options);
 				// Near-freeze the game during the video; every result branch restores a scale of
 				// 1.
 				Time.timeScale = 0.0001f;
+				Advertisement.Show ("rewardedVideo", options);
 			}
 		} else {
-			int fishRandom = Random.Range (1, 2);
+			int fishRandom = Random.Range (1, 3);
 			if (ProtectedPrefs.GetInt ("FishCatched") > 0) {
 				ProtectedPrefs.SetInt ("FishCatched", ProtectedPrefs.GetInt ("FishCatched") + fishRandom);
 			} else {

@@ -83,8 +83,10 @@ public class FishingRod : MonoBehaviour
 		}
 
 		if (fl != null) {
-			// A float that drifts 8 units or more from the player is dropped, which ends the cast.
+			// A float that drifts 8 units or more from the player is dropped, which ends the cast
+			// and hides the fish button.
 			if (Vector3.Distance (tPlayer.position, fl.position) >= 8) {
+				fishButton.SetActive (false);
 				Destroy (fl.gameObject);
 				animationManager.animationState = new AnimationManager.AnimationHandle (animationManager.FishGet);
 			}

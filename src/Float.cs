@@ -59,7 +59,7 @@ public class Float : MonoBehaviour
 		// 1
 		if (GetComponent<Collider>() == null)
 			gameObject.AddComponent<BoxCollider>();
-		isMeshCollider = GetComponent<BoxCollider>() != null;
+		isMeshCollider = GetComponent<MeshCollider>() != null;
 
 		Bounds bounds = GetComponent<Collider>().bounds;
 
@@ -168,9 +168,12 @@ public class Float : MonoBehaviour
 			if (timeToLive < lifeTime) {
 				timeToLive += Time.deltaTime;
 
-				// Density rises during the first half of the lifetime.
-				if (timeToLive < lifeTime / 2f)
+				// Density rises during the first half of the lifetime, and the buoyant force falls
+				// with it.
+				if (timeToLive < lifeTime / 2f) {
 					density += Time.deltaTime;
+					localArchimedesForce = new Vector3(0, WATER_DENSITY * Mathf.Abs(Physics.gravity.y) * _rigidbody.mass / density, 0) / (float) voxels.Count;
+				}
 			} else {
 				// Hooks never expire on their own; they are removed near the player or by Hook.
 				if (!itHook)

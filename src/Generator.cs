@@ -72,12 +72,15 @@ public class Generator : MonoBehaviour
 			ProtectedPrefs.SetInt ("iLight", 0);
 		} else {
 			SwitchLight (true);
-			// A negative speed plays the switch clip backwards to show the lever turning on.
+			// A negative speed plays the switch clip backwards, from its end, to show the lever
+			// turning on.
 			animationComponent ["Switcher"].speed = -0.7f;
+			animationComponent ["Switcher"].time = animationComponent ["Switcher"].length;
 			animationComponent.Play ("Switcher");
 			aSource.Play ();
 			animationComponent ["Rotate"].speed = 0.3f;
-			animationComponent.Play ("Rotate");
+			// Blend keeps the lever clip playing; Play would stop it.
+			animationComponent.Blend ("Rotate");
 			ProtectedPrefs.SetInt ("iLight", 1);
 		}
 	}

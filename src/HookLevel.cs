@@ -41,8 +41,8 @@ public class HookLevel : MonoBehaviour
 	{
 		ShowOptions options = new ShowOptions ();
 		options.resultCallback = HandleShowResult;
-		Advertisement.Show ("rewardedVideo", options);
 		Time.timeScale = 0.0001f;
+		Advertisement.Show ("rewardedVideo", options);
 	}
 
 	void HandleShowResult (ShowResult result)// 視頻廣告回調

@@ -84,6 +84,7 @@ public class Inventory : MonoBehaviour
         cam = GameObject.FindGameObjectWithTag("MainCamera").transform;
         animationManager = GameObject.FindGameObjectWithTag("Player").GetComponent<AnimationManager>();
         buildManager = GameObject.FindGameObjectWithTag("Player").GetComponent<Building>();
+        playerStats = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerStats>();
         iAbserb = GameObject.FindGameObjectWithTag("Player").transform.GetChild(1).GetComponent<ItemAbserb>();
         craftingManager = GetComponent<Crafting>();
         dialogManager = FindObjectOfType<DialogueManager>();
@@ -132,21 +133,19 @@ public class Inventory : MonoBehaviour
     private void Start()
     {
         Debug.Log("xy debug Inventory::Start method exectued...");
-        // playerStats is read in Start, not Awake, so it is still null during Awake. Nothing
-        // reached from Awake may use it.
-        playerStats = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerStats>();
     }
 
     /// <summary>
     /// Puts one prefab into the first empty backpack slot. _count is only logged. If every slot is
-    /// full, nothing is added and nothing is reported.
+    /// full, nothing is added and nothing is reported, and later calls still try again.
     /// </summary>
     public void AddNewItemInInventory(int _id, int _count)
     {
         Debug.Log("xy debug Inventory::AddNewItemInInventory method exectued..., _id=" + _id + ",_count=" + _count + ", this.added=" + added);
         // "added" acts as a single-placement latch. It is set on entry and cleared after the first
         // placement, yet the loop keeps running with it false, so only one slot is filled. It also
-        // stops re-entrant calls from placing a second copy.
+        // stops re-entrant calls from placing a second copy, and is cleared again after the loop
+        // when no slot was free.
         if (!added)
         {
             added = true;
@@ -164,6 +163,7 @@ public class Inventory : MonoBehaviour
                     added = false;
                 }
             }
+            added = false;
         }
     }
 
@@ -1012,6 +1012,7 @@ public class Inventory : MonoBehaviour
                         {
                             ProtectedPrefs.SetInt("AnimalMeatCooked", ProtectedPrefs.GetInt("AnimalMeatCooked") - 1);
                             playerStats.currentHungry += 40f;
+                            playerStats.currentThirst += 10f;
                             AudiosManager.instance.PlayingSound("Eat");
                         }
                         else
@@ -1367,7 +1368,7 @@ public class Inventory : MonoBehaviour
 
     /// <summary>
     /// Gives a hook only if neither the bar nor the backpack already has id 0. If the bar is full,
-    /// "Hook" is still set to 1 and AddNewToItemsPanel's false result is ignored.
+    /// the hook goes to the backpack.
     /// </summary>
     public void AddHook()
     {
@@ -1390,7 +1391,10 @@ public class Inventory : MonoBehaviour
             }
         }
         ProtectedPrefs.SetInt("Hook", 1);
-        AddNewToItemsPanel(0, 1);
+        if (!AddNewToItemsPanel(0, 1))
+        {
+            AddNewItemInInventory(0, 1);
+        }
     }
 
     /// <summary>

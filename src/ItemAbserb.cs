@@ -333,10 +333,10 @@ public class ItemAbserb : MonoBehaviour
 
 		// Show the ad:
 		var options = new ShowOptions {resultCallback = HandleVideoResult};
-		Advertisement.Show("video", options);
 		// Slows the game almost to a stop while the ad plays. Every result in HandleVideoResult
 		// sets the scale back to 1.
 		Time.timeScale = 0.0001f;
+		Advertisement.Show("video", options);
 	}
 	
 		IEnumerator ShowAdWhenReady ()
@@ -349,9 +349,9 @@ public class ItemAbserb : MonoBehaviour
 
 		// Show the ad:
 		var options = new ShowOptions {resultCallback = HandleShowResult};
-		Advertisement.Show("rewardedVideo", options);
 		// Every result in HandleShowResult sets the time scale back to 1.
 		Time.timeScale = 0.0001f;
+		Advertisement.Show("rewardedVideo", options);
 	}
 
 	void HandleShowResult (ShowResult result)

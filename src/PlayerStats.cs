@@ -242,7 +242,7 @@ public class PlayerStats : SaveManager {
 		// Splits skm.playtime into the values shown on the game-over panel.
 		days = (int)skm.playtime / 24 % 365;
 		hours = (int)skm.playtime % 24;
-		minutes = skm.playtime / 0.0167f % 59;
+		minutes = skm.playtime / 0.0167f % 60;
 		liveOnCraft.text = string.Format("{0} {1} {2:0} {3:0} {4:00}", Localization.GetText("Lived"), Mathf.FloorToInt(skm.playtime / 8776.0f) + "-天", days + "-时", hours + "-分", (int)minutes + "-秒");
 
 		string lang = Localization.GetLanguage();

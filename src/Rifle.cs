@@ -29,6 +29,8 @@ public class Rifle : MonoBehaviour
     {
         if (isActive)
         {
+            // The muzzle flash lit by RifleFire goes out on the next frame.
+            flash.SetActive(false);
             timer += Time.deltaTime;
             // When the cooldown ends, the player animation returns to PistolTake.
             if (timer > length)
@@ -94,7 +96,6 @@ public class Rifle : MonoBehaviour
                     Instantiate(sparks, hitInfo.point, sparks.transform.rotation);
                 }
             }
-            flash.SetActive(false);
             isActive = true;
             animationManager.animationState = animationManager.Shoot;
         }

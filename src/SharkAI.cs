@@ -29,6 +29,7 @@ public class SharkAI : MonoBehaviour
     public static bool isAttackPlayer;
     public SharkState sharkState;
     public GameObject woodParticle;
+    bool died;
 
     private void Awake()
     {
@@ -128,8 +129,10 @@ public class SharkAI : MonoBehaviour
                 break;
 
             case SharkState.Die:
-                if (!animationComponent.IsPlaying("SharkDie"))
+                // The death runs once, even when its clip ends before the new shark comes.
+                if (!died && !animationComponent.IsPlaying("SharkDie"))
                 {
+                    died = true;
                     animationComponent[animationComponent.clip.name].speed = 1;
                     animationComponent.Play("SharkDie");
                     // The first shark meat also adds item 30, which goes to the items panel or, if

@@ -156,7 +156,11 @@ public class Slot : MonoBehaviour, IDropHandler {
                                     // The other item is read before the swap so that both moves
                                     // can be reported. Each move gets its own descriptor copy
                                     // because the struct is passed by value to each coroutine.
+                                    // A swap that SwapItems vetoed moves nothing and reports nothing.
                                     SwapItems (sourceCell, this);
+                                    if (GetItem () != item) {
+                                        break;
+                                    }
                                     desc.item = item;
                                     desc.sourceCell = sourceCell;
                                     desc.destinationCell = this;

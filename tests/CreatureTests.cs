@@ -98,5 +98,10 @@ public class CreatureTests : GameTest
         Assert.Equal(2, Pref("AnimalSkin"));
         Assert.False(bear);
         Assert.Equal(rest, cam.localPosition);
+
+        // With no point of the NavMesh in reach, the animal stands and searches again each frame.
+        var stranded = (GameObject)Object.Instantiate(Object.FindObjectOfType<AnimalGenerator>().animalPrefabs[0], new Vector3(160, 20, 160), Quaternion.identity);
+        Wait(1f);
+        Assert.Equal(new Vector3(160, 20, 160), stranded.transform.position);
     }
 }

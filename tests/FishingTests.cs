@@ -40,7 +40,19 @@ public class FishingTests : GameTest
     }
 
     [Fact]
-    public void TheTrapFillsGivesAFishThenTwoMoreForAVideo()
+    public void AFloatThatDriftsAwayEndsTheBite()
+    {
+        Cast();
+        Wait(19.5f);
+        Assert.True(Find("UI/Buttons/FishButton").activeSelf);
+        Commands.Find("Bobber(Clone)", typeof(Rigidbody)).transform.position += new Vector3(0, 0, -10);
+        Wait(0.1f);
+        Assert.Null(Commands.Find("Bobber(Clone)", typeof(Rigidbody)));
+        Assert.False(Find("UI/Buttons/FishButton").activeSelf);
+    }
+
+    [Fact]
+    public void TheTrapFillsGivesOneOrTwoFishThenTwoMoreForAVideo()
     {
         StartGame();
         KeepFed();
@@ -51,12 +63,14 @@ public class FishingTests : GameTest
         Assert.True(Find("FishTrap(Clone)/Model/Fish").activeSelf);
         Assert.Equal(Localization.GetText("Pick"), Get<UnityEngine.UI.Text>("FishTrap(Clone)/Panel/PickButton/Text").text);
         Click("FishTrap(Clone)", "PickFish");
-        Assert.Equal(1, Pref("FishCatched"));
+        int picked = Pref("FishCatched");
+        Assert.InRange(picked, 1, 2);
+        Assert.True(Shown("+" + picked + " " + Localization.GetText("Fish")));
         Assert.False(Find("FishTrap(Clone)/Model/Fish").activeSelf);
         Click("FishTrap(Clone)", "PickFish");
         Assert.Equal("rewardedVideo", Advertisement.shown[Advertisement.shown.Count - 1]);
         Wait(0.1f);
-        Assert.Equal(3, Pref("FishCatched"));
+        Assert.Equal(picked + 2, Pref("FishCatched"));
         Assert.False(Find("FishTrap(Clone)/Panel/PickButton").activeSelf);
     }
 }

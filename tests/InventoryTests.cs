@@ -65,6 +65,21 @@ public class InventoryTests : GameTest
         Drag("UI/InventoryPanel/Slots/Slot0/Potato(Clone)", "Cooking(Clone)/Panel/cookSlot");
         Engine.Frame(1f / 30f);
         Assert.Equal(8, Get<Slot>("Cooking(Clone)/Panel/cookSlot").ID);
+
+        // A swap that the station refuses moves nothing and reports no placement.
+        var placed = Find("Cooking(Clone)/Panel").AddComponent<PlaceListener>();
+        Drag("UI/ItemPanel/Slot0/Wood(Clone)", "Cooking(Clone)/Panel/cookSlot");
+        Engine.Frame(1f / 30f);
+        Assert.Equal(8, Get<Slot>("Cooking(Clone)/Panel/cookSlot").ID);
+        Assert.Equal(3, Bar[0]);
+        Assert.Equal(0, placed.count);
+    }
+
+    /// <summary>Counts the placements that slots report upwards.</summary>
+    class PlaceListener : MonoBehaviour
+    {
+        public int count;
+        void OnItemPlace(Slot.DropDescriptor desc) { count++; }
     }
 
     [Fact]
@@ -77,10 +92,16 @@ public class InventoryTests : GameTest
         PlayerPrefs.SetInt("Wood", 7);
         Inventory.dHandlerUpdate();
         Assert.Equal("7", Get<Text>("UI/InventoryPanel/Slots/Slot0/Wood(Clone)/Count").text);
+        // An item that finds the backpack full is not added, and the next one takes a freed slot.
+        PlayerPrefs.SetInt("Coconut", 1);
+        while (Backpack.Contains(-1)) Inventory.AddNewItemInInventory(24, 1);
+        Inventory.AddNewItemInInventory(24, 1);
         PlayerPrefs.SetInt("Wood", 0);
         Inventory.dHandlerUpdate();
         Engine.Frame(1f / 30f);
         Assert.Equal(-1, Backpack[0]);
         Assert.Equal(Get<Slot>("UI/InventoryPanel/Slots/Slot0").empty, Get<Image>("UI/InventoryPanel/Slots/Slot0").color);
+        Inventory.AddNewItemInInventory(24, 1);
+        Assert.Equal(24, Backpack[0]);
     }
 }

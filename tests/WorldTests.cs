@@ -19,6 +19,12 @@ public class WorldTests : GameTest
         Find("Player").transform.position = new Vector3(150, 1, 150);
         Wait(30f);
         Assert.Equal(1, Floating);
+
+        // Set to sample a concave mesh while its collider is a box, a float samples its bounds.
+        var boxed = (GameObject)Object.Instantiate(Resources.Load("FloatItems/Wood"), new Vector3(150, 0, 155), Quaternion.identity);
+        boxed.GetComponent<Float>().isConcave = true;
+        Wait(2f);
+        Assert.InRange(boxed.transform.position.y, -0.5f, 0.5f);
     }
 
     [Fact]

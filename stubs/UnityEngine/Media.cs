@@ -7,7 +7,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum WrapMode { Default = 0, ClampForever = 8 }
 
     public class AnimationClip : Object
     {
@@ -23,14 +22,11 @@ namespace UnityEngine
         public float length;
         public float speed = 1f;
         public float time;
-        /// <summary>ClampForever holds the last pose: the state stays playing at its end.</summary>
-        public WrapMode wrapMode;
         internal bool playing;
         public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
     }
 
-    /// <summary>Named clips; a playing state's time advances with its speed and the clip stops at its end,
-    /// or holds there with ClampForever.</summary>
+    /// <summary>Named clips; a playing state's time advances with its speed and the clip stops at its end.</summary>
     public class Animation : Behaviour
     {
         public AnimationClip clip;
@@ -76,6 +72,8 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Plays the clip alongside those already playing.</summary>
+        public void Blend(string animation) { AnimationState state = this[animation]; if (state != null) state.playing = true; }
         public void Stop() { foreach (AnimationState s in states) { s.playing = false; s.time = 0; } }
         public void Rewind() { foreach (AnimationState s in states) s.time = 0; }
         public void Sample() { }
@@ -86,8 +84,7 @@ namespace UnityEngine
             foreach (AnimationState s in states.Where(s => s.playing))
             {
                 s.time += s.speed * dt;
-                if (s.wrapMode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0, s.length);
-                else if ((s.speed >= 0 && s.time >= s.length) || (s.speed < 0 && s.time <= 0)) { s.playing = false; s.time = 0; }
+                if ((s.speed >= 0 && s.time >= s.length) || (s.speed < 0 && s.time <= 0)) { s.playing = false; s.time = 0; }
             }
         }
     }

@@ -26,6 +26,7 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
         }
+        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
     }
 
     public class YieldInstruction { }
