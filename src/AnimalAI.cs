@@ -47,13 +47,13 @@ public class AnimalAI : MonoBehaviour
 	private Animation animation;
 	private AudioSource soundAnimal;
 	private PlayerStats playerStats;
-	private AnimalGenerator animal;
+	private AnimalGenerator animalGenerator;
 	private bool death;
 	private float currentAttackRange;
 	private Transform bloodSplatGo;
 	private Image[] bloodSplat = new Image[2];
 	private Transform tPlayer;
-	private Vector3 waypoints;
+	private Vector3 waypoint;
 
 
 	//initialization
@@ -67,7 +67,7 @@ public class AnimalAI : MonoBehaviour
 		tPlayer = GameObject.FindGameObjectWithTag("Player").transform;
 		playerStats = tPlayer.GetComponent<PlayerStats>();
 		bloodSplatGo = GameObject.FindGameObjectWithTag("BloodSplat").transform;
-		animal = GameObject.FindGameObjectWithTag("Island").GetComponent<AnimalGenerator>();
+		animalGenerator = GameObject.FindGameObjectWithTag("Island").GetComponent<AnimalGenerator>();
 	}
 	void Start() {
 		Debug.Log("wq debug AnimalAI::Start method executed...");
@@ -80,7 +80,7 @@ public class AnimalAI : MonoBehaviour
 		}else{
 			dropCount = 1;
 		}
-		waypoints = RandomPoint(transform.position);
+		waypoint = RandomPoint(transform.position);
 		// Children 0 and 3 of the BloodSplat object must carry Image components, because
 		// AttackedHUD shows them in turn.
 		bloodSplat[0] = bloodSplatGo.GetChild(0).GetComponent<Image>();
@@ -117,17 +117,17 @@ public class AnimalAI : MonoBehaviour
 			//animal sees or no player
 		    if(distanceToPlayer >= currentAttackRange || tPlayer.position.y > transform.position.y + 1f){
 			    //the animal moves in random directions if it is searching for the player
-			    if(Vector3.Distance(waypoints, transform.position) >= distanceToWaypoint){
-				    Quaternion lookRotationToWaypoint = Quaternion.LookRotation(waypoints - transform.position, Vector3.up);
+			    if(Vector3.Distance(waypoint, transform.position) >= distanceToWaypoint){
+				    Quaternion lookRotationToWaypoint = Quaternion.LookRotation(waypoint - transform.position, Vector3.up);
 				    // Slerp by deltaTime turns only part of the way each frame, easing toward the
 				    // target.
 				    transform.rotation = Quaternion.Slerp(transform.rotation,lookRotationToWaypoint, Time.deltaTime);
-				    agent.destination = waypoints;
+				    agent.destination = waypoint;
 				    agent.speed = walkSpeed;
 				    animation.Play("Walk", PlayMode.StopAll);
 			    }else{
 				    //waypoints have reached, generate new ones
-				    waypoints = RandomPoint(transform.position); 
+				    waypoint = RandomPoint(transform.position); 
 			    } 
 			
 			//if the animal sees the player
@@ -203,10 +203,10 @@ public class AnimalAI : MonoBehaviour
 				soundAnimal.PlayOneShot(deathSound);
 				
 				if(animalClass == AnimalClass.bear){
-					animal.GenerateAnimals(1);
+					animalGenerator.GenerateAnimals(1);
 					StartCoroutine(DropItems());
 				}else if(animalClass == AnimalClass.boar){
-					animal.GenerateAnimals(2);
+					animalGenerator.GenerateAnimals(2);
 					StartCoroutine(DropItems());
 				}
 			}else{

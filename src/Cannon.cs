@@ -158,8 +158,8 @@ public class Cannon : MonoBehaviour {
 
             coresCount -= 1;
             SetReloadUI();
-            GameObject gun = Instantiate(corePrefab, spawnCore.position, Quaternion.identity);
-            gun.GetComponent<Rigidbody>().velocity = velocity;
+            GameObject core = Instantiate(corePrefab, spawnCore.position, Quaternion.identity);
+            core.GetComponent<Rigidbody>().velocity = velocity;
 
             yield return new WaitForSeconds(5f);
         }

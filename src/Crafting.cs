@@ -239,45 +239,45 @@ public class Crafting : MonoBehaviour {
 			}
 		}
 
-		Button [] buttons1 = toolsPanel.GetComponentsInChildren<Button>(); 
+		Button [] toolButtons = toolsPanel.GetComponentsInChildren<Button>(); 
 		// This relies on the order GetComponentsInChildren returns the tools panel buttons.
 		// Entries 0 to 3 must exist, or this throws IndexOutOfRangeException. Entries 1 and 3 also
 		// hide their parent objects.
-		buttons1[0].gameObject.SetActive(false);  
-		buttons1[1].gameObject.SetActive(false); 
-		buttons1[1].gameObject.transform.parent.gameObject.SetActive(false);
-		buttons1[2].gameObject.SetActive(false); 
-		buttons1[3].gameObject.SetActive(false); 
-		buttons1[3].gameObject.transform.parent.gameObject.SetActive(false);
-		for(int i = 0; i < buttons1.Length; ++i)
+		toolButtons[0].gameObject.SetActive(false);  
+		toolButtons[1].gameObject.SetActive(false); 
+		toolButtons[1].gameObject.transform.parent.gameObject.SetActive(false);
+		toolButtons[2].gameObject.SetActive(false); 
+		toolButtons[3].gameObject.SetActive(false); 
+		toolButtons[3].gameObject.transform.parent.gameObject.SetActive(false);
+		for(int i = 0; i < toolButtons.Length; ++i)
 		{
 			Debug.Log(
 				"wq debug Crafting::Start  toolsPanel  button name = " 
-				+ buttons1[i].name
+				+ toolButtons[i].name
 				+ ", gameobject name=" 
-				+ buttons1[i].gameObject.name
+				+ toolButtons[i].gameObject.name
 				+ "   ,type= " 
-				+ buttons1[i].gameObject.GetType());
-			if (buttons1[i].name == "VideoBtn") 
+				+ toolButtons[i].gameObject.GetType());
+			if (toolButtons[i].name == "VideoBtn") 
 			{
-				buttons1[i].gameObject.SetActive(false);
+				toolButtons[i].gameObject.SetActive(false);
 			}
 		}
 
 
-		Button [] buttons2 = upgradesPanel.GetComponentsInChildren<Button>(); 
-		for(int i = 0; i < buttons2.Length; ++i)
+		Button [] upgradeButtons = upgradesPanel.GetComponentsInChildren<Button>(); 
+		for(int i = 0; i < upgradeButtons.Length; ++i)
 		{
 			Debug.Log(
 				"wq debug Crafting::Start  upgradesPanel  button name = " 
-				+ buttons2[i].name
+				+ upgradeButtons[i].name
 				+ ", gameobject name=" 
-				+ buttons2[i].gameObject.name 
+				+ upgradeButtons[i].gameObject.name 
 				+ "   ,type= " 
-				+ buttons2[i].gameObject.GetType());
-			if (buttons2[i].name == "VideoBtn") 
+				+ upgradeButtons[i].gameObject.GetType());
+			if (upgradeButtons[i].name == "VideoBtn") 
 			{
-				buttons2[i].gameObject.SetActive(false);
+				upgradeButtons[i].gameObject.SetActive(false);
 			}
 		}
 

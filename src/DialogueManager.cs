@@ -23,8 +23,8 @@ public class DialogueManager : MonoBehaviour
     private void Start()
     {
         Debug.Log("elrorel debug DialogueManager::Start method executed..., ProtectedPrefs.GetInt(Quest)="+ProtectedPrefs.GetInt("Quest"));
-        Text sencontext = this.dialogueText.transform.parent.Find("ContinueButton/Text").GetComponent<Text>();
-        sencontext.text = sencontext.text.Replace("OK","好的");
+        Text continueText = this.dialogueText.transform.parent.Find("ContinueButton/Text").GetComponent<Text>();
+        continueText.text = continueText.text.Replace("OK","好的");
         sentences = new Queue<string>();
         isActiveQuests = false;
         currSentence = 0;

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class Float : MonoBehaviour
 {
-	float timeToLive;
+	float age;
 	Rigidbody _rigidbody;
 	const float DAMPFER = 0.1f;  // less value, move with bigger speed
 	const float WATER_DENSITY = 1000f;
@@ -96,8 +96,8 @@ public class Float : MonoBehaviour
 		WeldPoints(voxels, voxelsLimit);
 
 		// 8
-		float underWaterVolume = WATER_DENSITY * Mathf.Abs(Physics.gravity.y) * objectVolume;
-		localArchimedesForce = new Vector3(0, underWaterVolume, 0) / (float) voxels.Count;
+		float archimedesForceMagnitude = WATER_DENSITY * Mathf.Abs(Physics.gravity.y) * objectVolume;
+		localArchimedesForce = new Vector3(0, archimedesForceMagnitude, 0) / (float) voxels.Count;
 
 		// etc.
 		isHooked = false;
@@ -165,12 +165,12 @@ public class Float : MonoBehaviour
 	void Update ()
 	{
 		if (!isTrap && !onIsland) {
-			if (timeToLive < lifeTime) {
-				timeToLive += Time.deltaTime;
+			if (age < lifeTime) {
+				age += Time.deltaTime;
 
 				// Density rises during the first half of the lifetime, and the buoyant force falls
 				// with it.
-				if (timeToLive < lifeTime / 2f) {
+				if (age < lifeTime / 2f) {
 					density += Time.deltaTime;
 					localArchimedesForce = new Vector3(0, WATER_DENSITY * Mathf.Abs(Physics.gravity.y) * _rigidbody.mass / density, 0) / (float) voxels.Count;
 				}
@@ -210,7 +210,7 @@ public class Float : MonoBehaviour
 			// Sample voxel via collision point
 			MeshCollider meshCollider = GetComponent<MeshCollider>();
 			// The convex setting is restored after sampling.
-			bool temp = meshCollider.convex;
+			bool wasConvex = meshCollider.convex;
 			meshCollider.convex = false;
 
 			Bounds bounds = GetComponent<Collider>().bounds;
@@ -236,7 +236,7 @@ public class Float : MonoBehaviour
 			if (points.Count == 0)
 				points.Add(bounds.center);
 
-			meshCollider.convex = temp;
+			meshCollider.convex = wasConvex;
 		} else {
 			// Sample voxel from model's bound
 			Bounds bounds = GetComponent<Collider>().bounds;

@@ -316,13 +316,13 @@ public class Inventory : MonoBehaviour
     /// </summary>
     private void WeaponAttack(int dmg)
     {
-        // Despite its name, "down" is the camera's forward direction. All three rays use it.
-        Vector3 down = Camera.main.transform.TransformDirection(Vector3.forward);
+        // All three rays use the camera's forward direction.
+        Vector3 forward = Camera.main.transform.TransformDirection(Vector3.forward);
         RaycastHit hit;
 
         // The first cast starts at the normal spear's position even when the other spear, or the
         // axe, is the one being used. spearObject's transform has to remain a meaningful origin.
-        if (Physics.Raycast(spearObject.transform.position, down, out hit, 5f, 4096))
+        if (Physics.Raycast(spearObject.transform.position, forward, out hit, 5f, 4096))
         {
             // Shark health and hit count are static, so every hit changes one shared shark state
             // rather than the specific object that was hit.
@@ -333,7 +333,7 @@ public class Inventory : MonoBehaviour
                 Instantiate(blood, hit.point, blood.transform.rotation);
             }
         }
-        else if (Physics.Raycast(cam.position, down, out hit, 1.2f, 1))
+        else if (Physics.Raycast(cam.position, forward, out hit, 1.2f, 1))
         {
             // A default-layer hit tagged "Enemy" must have an AnimalAI component, or this line
             // throws. Hits with other tags on that layer do nothing.
@@ -346,7 +346,7 @@ public class Inventory : MonoBehaviour
                 }
             }
         }
-        else if (Physics.Raycast(cam.position, down, out hit, 1.2f, 262144))
+        else if (Physics.Raycast(cam.position, forward, out hit, 1.2f, 262144))
         {
             // Trees can only be chopped while the axe button is showing. A spear that reaches this
             // cast does nothing to a tree.

@@ -399,64 +399,64 @@ public class ItemAbserb : MonoBehaviour
 	{ barrelPanel.SetActive(false); }
 
 	/// <summary>
-	/// index multiplies the amounts: 1 for a normal barrel and 2 after a finished rewarded ad. Wood
-	/// and logs share the same roll, 1 to 7 times index. Scrap and leaves are 1 to 4 times index,
-	/// and potato is 0 or 1.
+	/// multiplier scales the amounts: 1 for a normal barrel and 2 after a finished rewarded ad. Wood
+	/// and logs share the same roll, 1 to 7 times multiplier. Scrap and leaves are 1 to 4 times
+	/// multiplier, and potato is 0 or 1.
 	/// </summary>
-	void GetBarrelItems(int index)
+	void GetBarrelItems(int multiplier)
 	{
-		int rand1 = Random.Range(1,8) * index;
-		int rand2 = Random.Range(1,5) * index;
-		int rand3 = Random.Range(1,5) * index;
-        int rand4 = Random.Range(0, 2);
+		int woodCount = Random.Range(1,8) * multiplier;
+		int scrapCount = Random.Range(1,5) * multiplier;
+		int leavesCount = Random.Range(1,5) * multiplier;
+        int potatoCount = Random.Range(0, 2);
 		
 		// Messages are queued before the amounts are stored.
-		if (rand1 > 0)
+		if (woodCount > 0)
 		{
-        MessageArray.message.Add("+" + rand1 + " "+Localization.GetText("Wood"));
-        MessageArray.message.Add("+" + rand1 + " "+Localization.GetText("Log"));
+        MessageArray.message.Add("+" + woodCount + " "+Localization.GetText("Wood"));
+        MessageArray.message.Add("+" + woodCount + " "+Localization.GetText("Log"));
 		}
 		
-		if (rand2 > 0)
+		if (scrapCount > 0)
 		{
-		MessageArray.message.Add("+" + rand2 + " "+Localization.GetText("Scrap"));
-			// One PalmBob is given when scrap is above 2. With index 2 this happens whenever the
-			// base roll is 2 or more.
-			if (rand2 > 2)
+		MessageArray.message.Add("+" + scrapCount + " "+Localization.GetText("Scrap"));
+			// One PalmBob is given when scrap is above 2. With multiplier 2 this happens whenever
+			// the base roll is 2 or more.
+			if (scrapCount > 2)
 			{ MessageArray.message.Add("+1 "+Localization.GetText("Palm")); }
 		}
 		
-		if (rand3 > 0)
-		{ MessageArray.message.Add("+" + rand3 + " "+Localization.GetText("Leaves")); }
+		if (leavesCount > 0)
+		{ MessageArray.message.Add("+" + leavesCount + " "+Localization.GetText("Leaves")); }
 			
-		if (rand4 > 0)
-		{ MessageArray.message.Add("+" + rand4 + " "+Localization.GetText("Potato")); }
+		if (potatoCount > 0)
+		{ MessageArray.message.Add("+" + potatoCount + " "+Localization.GetText("Potato")); }
 
 		if (ProtectedPrefs.GetInt("Wood") > 0)
-		{ ProtectedPrefs.SetInt("Wood", ProtectedPrefs.GetInt("Wood") + rand1); }
-		else if (rand1 > 0)
+		{ ProtectedPrefs.SetInt("Wood", ProtectedPrefs.GetInt("Wood") + woodCount); }
+		else if (woodCount > 0)
 		{ 
-			ProtectedPrefs.SetInt("Wood", rand1);
-			inventoryManager.AddNewItemInInventory(3, rand1); 
+			ProtectedPrefs.SetInt("Wood", woodCount);
+			inventoryManager.AddNewItemInInventory(3, woodCount); 
 		}
 
         if (ProtectedPrefs.GetInt("BigWood") > 0)
-        { ProtectedPrefs.SetInt("BigWood", ProtectedPrefs.GetInt("BigWood") + rand1); }
-        else if (rand1 > 0)
+        { ProtectedPrefs.SetInt("BigWood", ProtectedPrefs.GetInt("BigWood") + woodCount); }
+        else if (woodCount > 0)
         {
-            ProtectedPrefs.SetInt("BigWood", rand1);
-            inventoryManager.AddNewItemInInventory(4, rand1);
+            ProtectedPrefs.SetInt("BigWood", woodCount);
+            inventoryManager.AddNewItemInInventory(4, woodCount);
         }
 
         if (ProtectedPrefs.GetInt("Leaves") > 0)
-		{ ProtectedPrefs.SetInt("Leaves", ProtectedPrefs.GetInt("Leaves") + rand3); }
-		else if (rand3 > 0)
+		{ ProtectedPrefs.SetInt("Leaves", ProtectedPrefs.GetInt("Leaves") + leavesCount); }
+		else if (leavesCount > 0)
 		{ 
-			ProtectedPrefs.SetInt("Leaves", rand3);
-			inventoryManager.AddNewItemInInventory(5, rand3); 
+			ProtectedPrefs.SetInt("Leaves", leavesCount);
+			inventoryManager.AddNewItemInInventory(5, leavesCount); 
 		}
 			
-		if (rand2 > 2)
+		if (scrapCount > 2)
 		{
 			if (ProtectedPrefs.GetInt("PalmBob") > 0)
 			{ ProtectedPrefs.SetInt("PalmBob", ProtectedPrefs.GetInt("PalmBob") + 1); }
@@ -469,19 +469,19 @@ public class ItemAbserb : MonoBehaviour
 		
 		// The Scrap roll is stored under the Metal key.
 		if (ProtectedPrefs.GetInt("Metal") > 0)
-		{ ProtectedPrefs.SetInt("Metal", ProtectedPrefs.GetInt("Metal") + rand2); }
-		else if (rand2 > 0)
+		{ ProtectedPrefs.SetInt("Metal", ProtectedPrefs.GetInt("Metal") + scrapCount); }
+		else if (scrapCount > 0)
 		{ 
-			ProtectedPrefs.SetInt("Metal", rand2);
-			inventoryManager.AddNewItemInInventory(7, rand2); 
+			ProtectedPrefs.SetInt("Metal", scrapCount);
+			inventoryManager.AddNewItemInInventory(7, scrapCount); 
 		}
 		
 		if (ProtectedPrefs.GetInt("Potato") > 0)
-		{ ProtectedPrefs.SetInt("Potato", ProtectedPrefs.GetInt("Potato") + rand4); }
-		else if (rand4 > 0)
+		{ ProtectedPrefs.SetInt("Potato", ProtectedPrefs.GetInt("Potato") + potatoCount); }
+		else if (potatoCount > 0)
 		{ 
-			ProtectedPrefs.SetInt("Potato", rand4);
-			inventoryManager.AddNewItemInInventory(8, rand4); 
+			ProtectedPrefs.SetInt("Potato", potatoCount);
+			inventoryManager.AddNewItemInInventory(8, potatoCount); 
 		}
 
     }

@@ -93,11 +93,11 @@ public class SaveManager : BinarySerializer
         Save sv = new Save();
         sv = LoadData<Save>("MapBuilds");
         List<Info> infoList = sv.savedObjects;
-        Info newTransform = new Info();
-        newTransform.name = _name;
-        newTransform.pos = _position;
-        newTransform.rot = _rotation;
-        infoList.Add(newTransform);
+        Info newInfo = new Info();
+        newInfo.name = _name;
+        newInfo.pos = _position;
+        newInfo.rot = _rotation;
+        infoList.Add(newInfo);
         SaveData("MapBuilds", sv);
     }
 

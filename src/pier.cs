@@ -9,13 +9,13 @@ public class Pier : MonoBehaviour
     public Transform placeBoat;
     public void BoatFind(){
         GameObject go = GameObject.FindGameObjectWithTag("Boat");
-        Transform transform = go != null ? go.transform : null;
-        if(transform != null){
-            transform.position = placeBoat.position;
-            transform.rotation = placeBoat.rotation;
+        Transform boatTransform = go != null ? go.transform : null;
+        if(boatTransform != null){
+            boatTransform.position = placeBoat.position;
+            boatTransform.rotation = placeBoat.rotation;
             // Requires at least two children, the second having one of its own, or GetChild
             // throws.
-            base.transform.GetChild(1).GetChild(0).gameObject.SetActive(false);
+            transform.GetChild(1).GetChild(0).gameObject.SetActive(false);
         }
     }
 }
