@@ -18,8 +18,7 @@ public class BinarySerializer : MonoBehaviour
 	public Header[] headers = new Header[] {};
 
 	public void SaveData(string prefsName, object item){
-        string json = Serialize(item);
-        ProtectedPrefs.SetString(prefsName, json);
+        ProtectedPrefs.SetString(prefsName, Serialize(item));
     }
     
 	/// <summary>
@@ -28,8 +27,7 @@ public class BinarySerializer : MonoBehaviour
     public T LoadData<T> (string prefsName){
         if(!ProtectedPrefs.HasKey(prefsName))
 			return default(T);
-        string json = ProtectedPrefs.GetString(prefsName);
-        return Deserialize<T>(json);
+        return Deserialize<T>(ProtectedPrefs.GetString(prefsName));
     }
     
     /// <summary>

@@ -92,15 +92,13 @@ public class Building : MonoBehaviour {
         if (currentPreview != null) {
             Destroy(currentPreview.gameObject);
         }
-        GameObject buildObj = Instantiate(currentObject.preview, currentPosition, Quaternion.Euler(currentRotation));
-        currentPreview = buildObj.transform;
+        currentPreview = Instantiate(currentObject.preview, currentPosition, Quaternion.Euler(currentRotation)).transform;
     }
 
     public void StartPreview() {
         rotateButton.SetActive(true);
 
-        bool hited = Physics.Raycast(cam.position, cam.forward, out hit, 10, layer);
-        if (hited) {
+        if (Physics.Raycast(cam.position, cam.forward, out hit, 10, layer)) {
             if (hit.transform != this.transform) {
                 ShowPreview(hit);
             }

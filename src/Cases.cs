@@ -171,7 +171,7 @@ public class Cases : MonoBehaviour
                 itemIndex = 12;
             }
 
-            GameObject m_obj = Instantiate(casesUI[itemIndex], new Vector2(0, 0), Quaternion.identity) as GameObject;
+            GameObject m_obj = Instantiate(casesUI[itemIndex], new Vector2(0, 0), Quaternion.identity);
             m_obj.transform.SetParent(rollPanel.transform);
             m_obj.transform.localScale = new Vector2(1.0f, 1.0f);
         }

@@ -94,7 +94,7 @@ public class Crafting : MonoBehaviour {
 				// Each included craft gets one panel. Its children are read by position: 0 is the
 				// icon, 1 is the name, 2 holds the costs, 3 is the craft button, 4 is the video
 				// button.
-				GameObject itemPanel = (GameObject)Instantiate(itemPanelPrefab, Vector3.zero, Quaternion.identity);
+				GameObject itemPanel = Instantiate(itemPanelPrefab, Vector3.zero, Quaternion.identity);
 				switch(crafts[i].itemType) 
 				{
 					case CraftType.COMPONENTS:
@@ -139,7 +139,7 @@ public class Crafting : MonoBehaviour {
 				// it.
 				if (crafts[i].leavesCount > 0)
 				{
-					GameObject resource = (GameObject)Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
+					GameObject resource = Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
 					resource.transform.SetParent(itemPanel.transform.GetChild(2), false);
 					resource.transform.localPosition = Vector3.zero;
 					resource.GetComponent<Image>().sprite = leavesSprite;
@@ -149,7 +149,7 @@ public class Crafting : MonoBehaviour {
 				}
 				if (crafts[i].ropesCount > 0)
 				{
-					GameObject resource = (GameObject)Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
+					GameObject resource = Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
 					resource.transform.SetParent(itemPanel.transform.GetChild(2), false);
 					resource.transform.localPosition = Vector3.zero;
 					resource.GetComponent<Image>().sprite = ropesSprite;
@@ -159,7 +159,7 @@ public class Crafting : MonoBehaviour {
 				}
 				if (crafts[i].scrapCount > 0)
 				{
-					GameObject resource = (GameObject)Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
+					GameObject resource = Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
 					resource.transform.SetParent(itemPanel.transform.GetChild(2), false);
 					resource.transform.localPosition = Vector3.zero;
 					resource.GetComponent<Image>().sprite = scrapSprite;
@@ -169,7 +169,7 @@ public class Crafting : MonoBehaviour {
 				}
 				if (crafts[i].woodCount > 0)
 				{
-					GameObject resource = (GameObject)Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
+					GameObject resource = Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
 					resource.transform.SetParent(itemPanel.transform.GetChild(2), false);
 					resource.transform.localPosition = Vector3.zero;
 					resource.GetComponent<Image>().sprite = woodSprite;
@@ -179,7 +179,7 @@ public class Crafting : MonoBehaviour {
 				}
 				if (crafts[i].legCount > 0)
 				{
-					GameObject resource = (GameObject)Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
+					GameObject resource = Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
 					resource.transform.SetParent(itemPanel.transform.GetChild(2), false);
 					resource.transform.localPosition = Vector3.zero;
 					resource.GetComponent<Image>().sprite = legSprite;
@@ -189,7 +189,7 @@ public class Crafting : MonoBehaviour {
 				}
 				if (crafts[i].palmCount > 0)
 				{
-					GameObject resource = (GameObject)Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
+					GameObject resource = Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
 					resource.transform.SetParent(itemPanel.transform.GetChild(2), false);
 					resource.transform.localPosition = Vector3.zero;
 					resource.GetComponent<Image>().sprite = palmSprite;
@@ -199,7 +199,7 @@ public class Crafting : MonoBehaviour {
 				}
 				if (crafts[i].antennCount > 0)
 				{
-					GameObject resource = (GameObject)Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
+					GameObject resource = Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
 					resource.transform.SetParent(itemPanel.transform.GetChild(2), false);
 					resource.transform.localPosition = Vector3.zero;
 					resource.GetComponent<Image>().sprite = antennSprite;
@@ -209,7 +209,7 @@ public class Crafting : MonoBehaviour {
 				}
 				if (crafts[i].skinCount > 0)
 				{
-					GameObject resource = (GameObject)Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
+					GameObject resource = Instantiate(resourcesPrefab, Vector3.zero, Quaternion.identity);
 					resource.transform.SetParent(itemPanel.transform.GetChild(2), false);
 					resource.transform.localPosition = Vector3.zero;
 					resource.GetComponent<Image>().sprite = skinSprite;

@@ -97,7 +97,7 @@ public class Float : MonoBehaviour
 
 		// 8
 		float archimedesForceMagnitude = WATER_DENSITY * Mathf.Abs(Physics.gravity.y) * objectVolume;
-		localArchimedesForce = new Vector3(0, archimedesForceMagnitude, 0) / (float) voxels.Count;
+		localArchimedesForce = new Vector3(0, archimedesForceMagnitude, 0) / voxels.Count;
 
 		// etc.
 		isHooked = false;
@@ -172,7 +172,7 @@ public class Float : MonoBehaviour
 				// with it.
 				if (age < lifeTime / 2f) {
 					density += Time.deltaTime;
-					localArchimedesForce = new Vector3(0, WATER_DENSITY * Mathf.Abs(Physics.gravity.y) * _rigidbody.mass / density, 0) / (float) voxels.Count;
+					localArchimedesForce = new Vector3(0, WATER_DENSITY * Mathf.Abs(Physics.gravity.y) * _rigidbody.mass / density, 0) / voxels.Count;
 				}
 			} else {
 				// Hooks never expire on their own; they are removed near the player or by Hook.

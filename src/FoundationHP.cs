@@ -49,9 +49,8 @@ public class FoundationHP : MonoBehaviour {
         {
             if (hit.transform != transform)
             {
-                GameObject hitGO = hit.transform.gameObject;
                 // Renames the piece above to its base name plus its position, joined by '|'.
-                hitGO.name = hit.transform.gameObject.name.Split('(')[0] + "|" + hit.transform.position.x + "|" + hit.transform.position.y + "|" + hit.transform.position.z;
+                hit.transform.gameObject.name = hit.transform.gameObject.name.Split('(')[0] + "|" + hit.transform.position.x + "|" + hit.transform.position.y + "|" + hit.transform.position.z;
                 Rigidbody hitRigidbody = hit.transform.gameObject.GetComponent<Rigidbody>();
 
                 if (hitRigidbody != null)

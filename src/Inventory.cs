@@ -363,7 +363,7 @@ public class Inventory : MonoBehaviour
                     // with the bark. It is parented to the tree so it moves with it, and it is
                     // destroyed after half a second. The sparks are placed 0.01 out and are not
                     // cleaned up here.
-                    Transform hole = Instantiate(woodHit, hit.point + (hit.normal * .001f), hitRotation) as Transform;
+                    Transform hole = Instantiate(woodHit, hit.point + (hit.normal * .001f), hitRotation);
                     hole.transform.parent = hit.transform;
                     Destroy(hole.gameObject, 0.5f);
                     Instantiate(woodSparks, hit.point + (hit.normal * .01f), hitRotation);

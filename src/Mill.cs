@@ -52,7 +52,7 @@ public class Mill : MonoBehaviour
 
 				if (progressValue > 0 && progressValue < 1) 
 				{
-					item = Instantiate (bobs, Vector2.zero, Quaternion.identity) as GameObject;
+					item = Instantiate (bobs, Vector2.zero, Quaternion.identity);
 					item.transform.parent = millSlot;
 					item.transform.localPosition = Vector3.zero;
 					item.transform.localScale = Vector3.one;
@@ -122,7 +122,7 @@ public class Mill : MonoBehaviour
                         // The dropped fruit object is replaced by a bobs instance, and the slot is
                         // disabled so it can't be taken out mid-grind.
                         Destroy(millSlot.GetChild(0).gameObject);
-                        item = Instantiate (bobs, Vector2.zero, Quaternion.identity) as GameObject;
+                        item = Instantiate (bobs, Vector2.zero, Quaternion.identity);
                         item.transform.parent = millSlot;
                         item.transform.localPosition = Vector3.zero;
                         item.transform.localScale = Vector3.one;
@@ -156,7 +156,7 @@ public class Mill : MonoBehaviour
             if (newitem == null)
                if (ProtectedPrefs.GetInt("Meal") <= 0)
                {
-                       newitem = Instantiate(Meal, Vector3.zero, Quaternion.identity) as GameObject;
+                       newitem = Instantiate(Meal, Vector3.zero, Quaternion.identity);
                        newitem.transform.GetChild(0).gameObject.SetActive(false);
                        newitem.transform.parent = millSlot;
                        newitem.transform.localPosition = Vector3.zero;

@@ -14,9 +14,7 @@ public class PalmSpawner : MonoBehaviour {
 
 			if (palmObject != null)
 			{
-				Transform Palm = palmObject.transform;
-
-				Palm.SetParent(transform);
+				palmObject.transform.SetParent(transform);
 			}
 		}
 	}

@@ -233,7 +233,7 @@ public class PlayerStats : SaveManager {
 		// In god mode health is refilled to 100 whenever it drops under 90.
 		if (godmod && currentHealth < 90.0f) {
 			healthImage.fillAmount = maxValue;
-			currentHealth = 100.0f;
+			currentHealth = maxValue;
 		}
 	}
 
@@ -254,8 +254,7 @@ public class PlayerStats : SaveManager {
 		
 		// Wipes every saved key except the "MapBuilds" data, then writes back score, sensitivity,
 		// auto-hook and language so they outlive the reset.
-		Save save = new Save ();
-		save = LoadData <Save> ("MapBuilds");
+		Save save = LoadData <Save> ("MapBuilds");
 		ProtectedPrefs.DeleteAll ();
 		SaveData ("MapBuilds", save);
 		ProtectedPrefs.SetInt ("Score", (int)(skm.playtime / 0.0167f));

@@ -90,8 +90,7 @@ public class SaveManager : BinarySerializer
         float[] _position = { _pos.x, _pos.y, _pos.z };
         float[] _rotation = { _rot.x, _rot.y, _rot.z };
 
-        Save sv = new Save();
-        sv = LoadData<Save>("MapBuilds");
+        Save sv = LoadData<Save>("MapBuilds");
         List<Info> infoList = sv.savedObjects;
         Info newInfo = new Info();
         newInfo.name = _name;
@@ -106,11 +105,9 @@ public class SaveManager : BinarySerializer
         string nameBuild;
         // Unity names instances like "Floor(Clone)", so the text before '(' is taken to match the
         // saved name.
-        string[] splitedName = _nameBlock.Split('(');
-        nameBuild = splitedName[0];
+        nameBuild = _nameBlock.Split('(')[0];
 
-        Save sv = new Save();
-        sv = LoadData<Save>("MapBuilds");
+        Save sv = LoadData<Save>("MapBuilds");
 
         // Going backwards keeps RemoveAt from shifting entries not yet visited. Every entry with
         // the same name and position is removed.

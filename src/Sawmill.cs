@@ -48,7 +48,7 @@ public class Sawmill : MonoBehaviour {
 				progressUi.fillAmount = progressValue;
 				isCompleted = false;
 				if (progressValue > 0.0f && progressValue < 1.0f) {
-					item = Instantiate (logSlotUI, Vector2.zero, Quaternion.identity) as GameObject;
+					item = Instantiate (logSlotUI, Vector2.zero, Quaternion.identity);
 					item.transform.parent = logSlot;
 					item.transform.localPosition = Vector3.zero;
 					item.transform.localScale = Vector3.one;
@@ -114,7 +114,7 @@ public class Sawmill : MonoBehaviour {
 						inventoryManager.AddNewItemInInventory (4, ProtectedPrefs.GetInt ("BigWood"));
 					}
 					Destroy (logSlot.GetChild (0).gameObject);
-					item = Instantiate (logSlotUI, Vector2.zero, Quaternion.identity) as GameObject;
+					item = Instantiate (logSlotUI, Vector2.zero, Quaternion.identity);
 					item.transform.parent = logSlot;
 					item.transform.localPosition = Vector3.zero;
 					item.transform.localScale = Vector3.one;
@@ -145,7 +145,7 @@ public class Sawmill : MonoBehaviour {
 						
 			// A wood item is only created in the slot when the player holds none yet.
 			if (newitem == null && ProtectedPrefs.GetInt ("Wood") <= 0) {
-				newitem = Instantiate (deskUI, Vector3.zero, Quaternion.identity) as GameObject;
+				newitem = Instantiate (deskUI, Vector3.zero, Quaternion.identity);
 				newitem.transform.GetChild (0).gameObject.SetActive (false);
 				newitem.transform.parent = logSlot;
 				newitem.transform.localPosition = Vector3.zero;

@@ -140,7 +140,7 @@ public class Slot : MonoBehaviour, IDropHandler {
                         {
                             string name = item.name;
                             // Make an instance rather then dragging out the source item
-                            item = GameObject.Instantiate (item) as DragHandler;
+                            item = GameObject.Instantiate (item);
                             item.name = name;
                             break;
                         }
