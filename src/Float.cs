@@ -56,14 +56,12 @@ public class Float : MonoBehaviour
 		transform.rotation = Quaternion.identity;
 		transform.position = Vector3.zero;
 
-		// 1
 		if (GetComponent<Collider>() == null)
 			gameObject.AddComponent<BoxCollider>();
 		isMeshCollider = GetComponent<MeshCollider>() != null;
 
 		Bounds bounds = GetComponent<Collider>().bounds;
 
-		// 2
 		if (bounds.size.x < bounds.size.y)
 			voxelHalfHeight = bounds.size.x;
 		else
@@ -75,31 +73,24 @@ public class Float : MonoBehaviour
 		// Worked number: a 1×2×4 box with 2 slices gives a smallest side of 1, so 1 / 4 = 0.25.
 		voxelHalfHeight /= 2 * slicesPerAxis;
 
-		// 3
 		if (GetComponent<Rigidbody>() == null)
 			gameObject.AddComponent<Rigidbody>();
 		
 		GetComponent<Rigidbody>().centerOfMass = new Vector3 (0, -bounds.extents.y * 0f, 0) + transform.InverseTransformPoint(bounds.center);
 
-		// 4
 		voxels = SliceIntoVoxels(isMeshCollider && isConcave);
 
-		// 5
 		 // Restore rotation and position
 		transform.rotation = rot;
 		transform.position = pos;
 
-		// 6
 		float objectVolume = GetComponent<Rigidbody>().mass / density;
 
-		// 7
 		WeldPoints(voxels, voxelsLimit);
 
-		// 8
 		float archimedesForceMagnitude = WATER_DENSITY * Mathf.Abs(Physics.gravity.y) * objectVolume;
 		localArchimedesForce = new Vector3(0, archimedesForceMagnitude, 0) / voxels.Count;
 
-		// etc.
 		isHooked = false;
 		isTrap = false;
 		onIsland = false;

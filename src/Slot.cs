@@ -4,8 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Comments go above these lines; the Image is where SetBackgroundState writes the empty/full
-/// color.
+/// The Image is where SetBackgroundState writes the empty/full color.
 /// </summary>
 [RequireComponent(typeof(Image))]
 public class Slot : MonoBehaviour, IDropHandler {
